@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 using DG.Tweening;
-using BigNumber.zh;
 using BigNumber;
 using Facebook.Unity;
 using UnityEngine.UI;

@@ -1,0 +1,54 @@
+// The build list of scenes. The Unity scene files are not written: each scene is one GameObject
+// per class, named after the class; the stand-in engine's inspector wiring fills their fields.
+using UnityEngine;
+
+public static class Scenes
+{
+    public static void Register()
+    {
+        Host.ClearScenes();
+        Host.AddScene("Fake", () => Add<FakeSceneSystem>());
+        Host.AddScene("Loading", () => Add<AwakeSystem>());
+        Host.AddScene("Game", () =>
+        {
+            Add<GameMainSystem>();
+            Add<GameUIButton>();
+            Add<NoobSystem>();
+            Add<ZooGroup>();
+            Add<TipsSystem>();
+            Add<UIPageManager>();
+            Add<MusicManager>();
+            Add<NotificationManager>();
+            Add<AdsSystem>();
+            Add<PurchaserManager>();
+            Add<TestMode>();
+            Add<LineRendererFollowMouse>();
+            Add<QuestPage>();
+            Add<SelectAnimalPage>();
+            Add<ShopPage>();
+            Add<DailyPage>();
+            Add<OptionPage>();
+            Add<AlbumPage>();
+            Add<PopupPageAllIncome>();
+            Add<PopupPageBackEarn>();
+            Add<PopupPageBullhorn>();
+            Add<PopupPageCommon>();
+            Add<PopupPageDaimondAdd>();
+            Add<PopupPageGetSeedNow>();
+            Add<PopupPageMonkey>();
+            Add<PopupPageMonkeyAfter>();
+            Add<PopupPagePuzzle>();
+            Add<PopupPagePuzzleMulti>();
+            Add<PopupPageRate>();
+            Add<PopupPageSeed>();
+            Add<PopupPageSkipTime>();
+            Add<PopupPageWildRelease>();
+            Add<PopupPageWildReleaseBack>();
+        });
+    }
+
+    private static void Add<T>() where T : Component
+    {
+        new GameObject(typeof(T).Name).AddComponent<T>();
+    }
+}

@@ -1,0 +1,34 @@
+using Facebook.Unity;
+
+/// <summary>
+/// Reports the tutorial progress to Facebook app events.
+/// </summary>
+public static class AnalyticsManager
+{
+    /// <summary>
+    /// Starts Facebook when needed and reports the step reached so far.
+    /// </summary>
+    public static void InitAnalytics()
+    {
+        if (!FB.IsInitialized)
+        {
+            FB.Init();
+        }
+
+        SendNoobStep();
+    }
+
+    /// <summary>
+    /// Logs the current tutorial step as the app event "NoobStep_N"; nothing before Facebook is
+    /// initialized.
+    /// </summary>
+    public static void SendNoobStep()
+    {
+        if (!FB.IsInitialized)
+        {
+            return;
+        }
+
+        FB.LogAppEvent("NoobStep_" + ((int)Singleton<PlayerDataSystem>.Instance.NoobStep).ToString());
+    }
+}
