@@ -44,7 +44,21 @@ public static class Scenes
             Add<PopupPageSkipTime>();
             Add<PopupPageWildRelease>();
             Add<PopupPageWildReleaseBack>();
+
+            // Objects the scene holds hidden until the game shows them.
+            Hidden("GameUIButton.GameObjectButtonCar");
+            Hidden("GameUIButton.GameObjectButtonCloseAddCount");
+            Hidden("GameUIButton.AnimalCountGroup");
+            Hidden("GameUIButton.GameObjectBalloonGroup");
+            Hidden("GameUIButton.GameObjectMonkeyBlock");
+            Hidden("GameUIButton.GameObjectBullhornBlock");
+            Hidden("GameUIButton.GameObjectLogo");
         });
+    }
+
+    private static void Hidden(string name)
+    {
+        new GameObject(name).SetActive(false);
     }
 
     private static void Add<T>() where T : Component

@@ -148,7 +148,7 @@ public class PlayerDataSystem : Singleton<PlayerDataSystem>
             {
                 string jsonStr = sr.ReadToEnd();
                 jsonStr = DecryptString(jsonStr);
-                this.PlayerData = JsonConvert.DeserializeObject<PlayerData>(jsonStr);
+                this.PlayerData = JsonConvert.DeserializeObject<PlayerData>(jsonStr, new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace });
             }
         }
         else

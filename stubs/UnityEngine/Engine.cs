@@ -269,7 +269,7 @@ namespace UnityEngine
             {
                 if (!arrayElement && fieldName.Length > 6 && fieldName.StartsWith("Prefab", StringComparison.Ordinal))
                     return Resources.Load<GameObject>(fieldName.Substring(6));
-                return NewChild(childName, owner);
+                return Placed(childName, owner) ?? NewChild(childName, owner);
             }
             if (type == typeof(Sprite)) return Sprite.Placeholder(fieldName);
             if (type == typeof(Texture2D)) return new Texture2D(256, 256) { name = fieldName };
@@ -283,6 +283,19 @@ namespace UnityEngine
             }
             if (type.IsAbstract || type.ContainsGenericParameters) return null;
             return NewChild(childName, owner).AddComponent(type);
+        }
+
+        /// <summary>An object the scene build placed under that name (such as one that starts
+        /// inactive), moved under the owner; null when there is none.</summary>
+        private static GameObject Placed(string name, GameObject owner)
+        {
+            foreach (GameObject go in SceneObjects)
+            {
+                if (go.destroyed || go.name != name || go.transform.parent != null) continue;
+                go.transform.SetParent(owner.transform, false);
+                return go;
+            }
+            return null;
         }
 
         private static GameObject NewChild(string name, GameObject owner)
