@@ -81,7 +81,7 @@ namespace UnityEngine
     public static class Application
     {
         private static string dataPath = Path.Combine(
-            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ZooTown");
+            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ZooGame");
 
         /// <summary>Set by the host; the folder is created when missing.</summary>
         public static string persistentDataPath
@@ -119,7 +119,7 @@ namespace UnityEngine
             }
         }
 
-        public static string identifier => "com.zootown.game";
+        public static string identifier => "com.example.zoo";
 
         public static int targetFrameRate { get; set; } = -1;
 
