@@ -102,9 +102,11 @@ public class ZooTests
     [Fact]
     public void OwnedAnimalsCountThoseAboveRankZero()
     {
-        // A new save holds the four rank-1 pieces of all nine animals.
+        // A new save holds the four rank-1 pieces of all nine animals; one missing piece drops one.
         new GameRun().OpenGame();
         Assert.Equal("9/9", GameRun.Text("GameMainSystem.TextHave"));
+        new GameRun().Save(d => d.Puzzle.Remove("1000009_1_4")).OpenGame();
+        Assert.Equal("8/9", GameRun.Text("GameMainSystem.TextHave"));
     }
 
     [Fact]
@@ -172,6 +174,15 @@ public class ZooTests
 
         Assert.True(SingletonMono<PopupPageBackEarn>.Instance.IsOpen);
         Assert.Equal("36.0K", GameRun.Text("PopupPageBackEarn.TextContentEarn"));
+    }
+
+    [Fact]
+    public void TutorialReloadedOnAChooseOrCloseStepResumes()
+    {
+        new GameRun().Save(d => d.NoobStep = NoobStepName.Select_2nd).OpenGame();
+        Assert.Equal(NoobStepName.Unlock_2nd_Place, GameRun.Data.NoobStep);
+        new GameRun().Save(d => d.NoobStep = NoobStepName.Close_ShopPage).OpenGame();
+        Assert.Equal(NoobStepName.Use_Bullhorn, GameRun.Data.NoobStep);
     }
 
     /// <summary>
