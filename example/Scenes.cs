@@ -53,7 +53,33 @@ public static class Scenes
             Hidden("GameUIButton.GameObjectMonkeyBlock");
             Hidden("GameUIButton.GameObjectBullhornBlock");
             Hidden("GameUIButton.GameObjectLogo");
+
+            // The tutorial's groups hold some of the main screen's buttons.
+            Under("NoobSystem.GameObjectLeftButtonGroup", "GameUIButton.GameObjectButtonShowAddCount");
+            Under("NoobSystem.GameObjectRightButtonGroup", "GameUIButton.GameObjectButtonShop");
+            Under("NoobSystem.GameObjectMonkey", "GameUIButton.GameObjectButtonMonkey");
+
+            // Other scripts point at the main screen's own buttons.
+            Host.Link("NoobSystem.GameObjectButtonDaimond", "GameUIButton.GameObjectButtonDiamond");
+            Host.Link("NoobSystem.GameObjectButtonSeed", "GameUIButton.GameObjectButtonSeed");
+            Host.Link("NoobSystem.ButtonQuest", "GameUIButton.GameObjectButtonQuest");
+            Host.Link("NoobSystem.ButtonDaily", "GameUIButton.GameObjectButtonDaily");
+            Host.Link("NoobSystem.ImageBullhorn", "GameUIButton.GameObjectButtonBullhorn");
+            Host.Link("NoobSystem.ImageMonkey", "GameUIButton.GameObjectButtonMonkey");
+            foreach (string page in new[] { "QuestPage", "SelectAnimalPage", "DailyPage", "OptionPage", "AlbumPage",
+                "PopupPageBackEarn", "PopupPageBullhorn", "PopupPageCommon", "PopupPageMonkey", "PopupPageMonkeyAfter",
+                "PopupPageRate", "PopupPageSeed", "PopupPageWildRelease", "PopupPageWildReleaseBack" })
+            {
+                Host.Link(page + ".GameObjectButtonShop", "GameUIButton.GameObjectButtonShop");
+                Host.Link(page + ".GameObjectButtonQuest", "GameUIButton.GameObjectButtonQuest");
+                Host.Link(page + ".GameObjectButtonDaily", "GameUIButton.GameObjectButtonDaily");
+            }
         });
+    }
+
+    private static void Under(string group, string name)
+    {
+        new GameObject(name).transform.SetParent(new GameObject(group).transform, false);
     }
 
     private static void Hidden(string name)

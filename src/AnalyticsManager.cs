@@ -6,15 +6,10 @@ using Facebook.Unity;
 public static class AnalyticsManager
 {
     /// <summary>
-    /// Starts Facebook when needed and reports the step reached so far.
+    /// Reports the step reached so far (GameMainSystem has started Facebook just before).
     /// </summary>
     public static void InitAnalytics()
     {
-        if (!FB.IsInitialized)
-        {
-            FB.Init();
-        }
-
         SendNoobStep();
     }
 

@@ -106,8 +106,6 @@ public enum QuestType : byte
 public enum PopupPageCommonIconName
 {
     Warning = 0,
-    Info = 1,
-    Success = 2,
 }
 
 /// <summary>

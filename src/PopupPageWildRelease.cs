@@ -18,8 +18,6 @@ public class PopupPageWildRelease : SingletonMono<PopupPageWildRelease>
     private GameObject GameObjectButtonYes = null;
     [SerializeField]
     private GameObject GameObjectButtonShop = null;
-    [SerializeField]
-    private Image ImagePlay = null;
 
     public bool IsOpen { get; private set; } = false;
 
@@ -60,17 +58,6 @@ public class PopupPageWildRelease : SingletonMono<PopupPageWildRelease>
         if (Singleton<PlayerDataSystem>.Instance.NoobStep < NoobStepName.Finish_Living_First_Window)
         {
             SingletonMono<NoobSystem>.Instance.SwitchCanvas(true);
-        }
-
-        // The play icon shows only when Yes needs an ad: outside the editor while the release
-        // time has not passed yet, as GameUIButton decides.
-        if (!Application.isEditor && System.DateTime.Compare(Singleton<PlayerDataSystem>.Instance.WildReleaseTime, UnbiasedTime.Instance.Now()) >= 0)
-        {
-            ImagePlay.color = Color.white;
-        }
-        else
-        {
-            ImagePlay.color = Color.clear;
         }
 
         RunOpenPage();

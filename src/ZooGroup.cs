@@ -63,8 +63,6 @@ public class ZooGroup : SingletonMono<ZooGroup>
 
     private float AnimatorSpeed = 1f;
 
-    private bool IsShowAddCount;
-
     void Start()
     {
         for (int i = 0; i < GameObjectPlaces.Length; i++)
@@ -107,7 +105,7 @@ public class ZooGroup : SingletonMono<ZooGroup>
     /// <summary>
     /// 場地價格
     /// </summary>
-    public StdBigNumber PlacePriceOf(int place) => new StdBigNumber(PlacePrice[place]);
+    private StdBigNumber PlacePriceOf(int place) => new StdBigNumber(PlacePrice[place]);
 
     /// <summary>
     /// The first locked place (places open in order), or -1 when all nine are open.
@@ -183,11 +181,6 @@ public class ZooGroup : SingletonMono<ZooGroup>
     {
         SingletonMono<GameMainSystem>.Instance.Money -= PlacePriceOf(place);
         SingletonMono<GameMainSystem>.Instance.EXP += SingletonTable<AnimalTable, AnimalData>.Instance.Exp(AnimalObjects[place].ID);
-
-        if (place == 3)
-        {
-            Singleton<PlayerDataSystem>.Instance.IsOpen4Place = true;
-        }
 
         // The sixth place brings the wild release car.
         if (place == 5)
@@ -287,8 +280,6 @@ public class ZooGroup : SingletonMono<ZooGroup>
     /// </summary>
     public void HideAnimal()
     {
-        IsShowAddCount = true;
-
         for (int i = 0; i < GameObjectAnimalGroups.Length; i++)
         {
             GameObjectAnimalGroups[i].SetActive(false);
@@ -302,8 +293,6 @@ public class ZooGroup : SingletonMono<ZooGroup>
     /// </summary>
     public void ShowAnimal()
     {
-        IsShowAddCount = false;
-
         for (int i = 0; i < GameObjectAnimalGroups.Length; i++)
         {
             GameObjectAnimalGroups[i].SetActive(true);
@@ -355,8 +344,8 @@ public class ZooGroup : SingletonMono<ZooGroup>
                 TextsAddPrice[i].text = string.Empty;
             }
 
-            GameObjectAddButtons[i].SetActive(IsShowAddCount && animal != null);
-            TextsAddPrice[i].gameObject.SetActive(IsShowAddCount && animal != null);
+            GameObjectAddButtons[i].SetActive(SingletonMono<GameUIButton>.Instance.IsShowAddCount && animal != null);
+            TextsAddPrice[i].gameObject.SetActive(SingletonMono<GameUIButton>.Instance.IsShowAddCount && animal != null);
         }
     }
     #endregion

@@ -22,6 +22,10 @@ namespace UnityEngine
         internal static readonly List<Object> DestroyQueue = new List<Object>();
         internal static readonly List<(string file, int frame)> Screenshots = new List<(string, int)>();
         internal static readonly List<(string name, Action build)> BuildList = new List<(string, Action)>();
+        /// <summary>Field object names that a scene build linked to another object (Host.Link).</summary>
+        internal static readonly Dictionary<string, string> Links = new Dictionary<string, string>();
+        /// <summary>The objects a scene build made itself, before wiring.</summary>
+        internal static readonly HashSet<GameObject> PlacedObjects = new HashSet<GameObject>();
         internal static string SceneName = string.Empty;
         internal static int SceneIndex = -1;
 
@@ -269,31 +273,34 @@ namespace UnityEngine
             {
                 if (!arrayElement && fieldName.Length > 6 && fieldName.StartsWith("Prefab", StringComparison.Ordinal))
                     return Resources.Load<GameObject>(fieldName.Substring(6));
-                return Placed(childName, owner) ?? NewChild(childName, owner);
+                return Placed(childName) ?? NewChild(childName, owner);
             }
             if (type == typeof(Sprite)) return Sprite.Placeholder(fieldName);
             if (type == typeof(Texture2D)) return new Texture2D(256, 256) { name = fieldName };
             if (type == typeof(AudioClip)) return new AudioClip(fieldName);
             if (!typeof(Component).IsAssignableFrom(type)) return null;
-            if (type == typeof(Transform) || type == typeof(RectTransform)) return NewChild(childName, owner).transform;
+            if (type == typeof(Transform) || type == typeof(RectTransform)) return (Placed(childName) ?? NewChild(childName, owner)).transform;
             if (!arrayElement && type.Assembly != StubsAssembly && typeof(MonoBehaviour).IsAssignableFrom(type))
             {
                 Component inScene = FindInScene(type);
                 if (inScene != null) return inScene;
             }
             if (type.IsAbstract || type.ContainsGenericParameters) return null;
+            GameObject placed = Placed(childName);
+            if (placed != null) return placed.GetComponent(type) ?? placed.AddComponent(type);
             return NewChild(childName, owner).AddComponent(type);
         }
 
-        /// <summary>An object the scene build placed under that name (such as one that starts
-        /// inactive), moved under the owner; null when there is none.</summary>
-        private static GameObject Placed(string name, GameObject owner)
+        /// <summary>The scene build's own object for that field: one it placed under that name
+        /// (such as one that starts inactive), or the object the name is linked to; null when
+        /// there is none.</summary>
+        private static GameObject Placed(string name)
         {
+            bool linked = Links.TryGetValue(name, out string target);
+            if (linked) name = target;
             foreach (GameObject go in SceneObjects)
             {
-                if (go.destroyed || go.name != name || go.transform.parent != null) continue;
-                go.transform.SetParent(owner.transform, false);
-                return go;
+                if (!go.destroyed && go.name == name && (linked || PlacedObjects.Contains(go))) return go;
             }
             return null;
         }
@@ -512,7 +519,13 @@ namespace UnityEngine
             UnloadAll(true);
             SceneName = BuildList[index].name;
             SceneIndex = index;
-            RunBatch(BuildList[index].build);
+            Links.Clear();
+            PlacedObjects.Clear();
+            RunBatch(() =>
+            {
+                BuildList[index].build();
+                PlacedObjects.UnionWith(SceneObjects);
+            });
             FlushDestroys();
         }
 
@@ -609,6 +622,8 @@ namespace UnityEngine
             requestedScene = -1;
             requestedOperations.Clear();
             Screenshots.Clear();
+            Links.Clear();
+            PlacedObjects.Clear();
             SceneName = string.Empty;
             SceneIndex = -1;
             Resources.ClearCache();

@@ -26,6 +26,10 @@ namespace UnityEngine
 
         public static void ClearScenes() => Engine.BuildList.Clear();
 
+        /// <summary>For a scene build: the field object named name (`Owner.Field`) is the object
+        /// named sameAs, as a scene file points several scripts at one object.</summary>
+        public static void Link(string name, string sameAs) => Engine.Links[name] = sameAs;
+
         /// <summary>Loads the scene at once (the old scene's objects are destroyed).</summary>
         public static void LoadScene(int buildIndex) => Engine.LoadSceneNow(buildIndex);
 
@@ -42,12 +46,15 @@ namespace UnityEngine
         }
 
         /// <summary>Clicks the first active-in-hierarchy GameObject of that name that has an
-        /// EventTrigger; false when there is none.</summary>
+        /// EventTrigger and takes raycasts (no Graphic of it with raycastTarget off); false when
+        /// there is none.</summary>
         public static bool Tap(string name)
         {
             foreach (GameObject go in Engine.SceneObjects)
             {
                 if (go.destroyed || go.name != name || !go.activeInHierarchy) continue;
+                var graphic = go.GetComponent<UI.Graphic>();
+                if (graphic != null && !graphic.raycastTarget) continue;
                 var trigger = go.GetComponent<EventTrigger>();
                 if (trigger == null) continue;
                 trigger.OnPointerClick(new PointerEventData());

@@ -68,4 +68,19 @@ public class GameRun
     }
 
     public static string Text(string name) => Host.Find(name).GetComponent<Text>().text;
+
+    /// <summary>A new run over a save past the tutorial, changed as the test sets it.</summary>
+    public static GameRun Cleared(Action<PlayerDataSystem> set = null) =>
+        new GameRun().Save(d => { d.NoobStep = NoobStepName.Clear; set?.Invoke(d); });
+
+    /// <summary>What the game logs while act runs.</summary>
+    public static string Log(Action act)
+    {
+        TextWriter old = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try { act(); }
+        finally { Console.SetOut(old); }
+        return log.ToString();
+    }
 }

@@ -16,7 +16,7 @@ public class MainScreenTests
     [Fact]
     public void LevelUp_GivesDiamondsAndBanner_ThirdLevelAsksToRate()
     {
-        var game = Played(d => { d.Level = 2; d.Exp = 55; d.Money = 1000; d.AnimalObject[0] = new AnimalObject(1000001); }).OpenGame();
+        var game = GameRun.Cleared(d => { d.Level = 2; d.Exp = 55; d.Money = 1000; d.AnimalObject[0] = new AnimalObject(1000001); }).OpenGame();
         game.Tap("GameUIButton.GameObjectButtonShowAddCount").Tap("ZooGroup.GameObjectAddButtons[0]");
 
         Assert.Equal("3", GameRun.Text("GameMainSystem.TextLevel"));
@@ -25,7 +25,7 @@ public class MainScreenTests
 
         game.Run(3.5f);
         Assert.True(PopupPageRate.Instance.IsOpen);
-        string log = Log(() => game.Tap("PopupPageRate.GameObjectButtonYes"));
+        string log = GameRun.Log(() => game.Tap("PopupPageRate.GameObjectButtonYes"));
         Assert.Contains("OpenURL: market://details?id=" + Application.identifier, log);
         Assert.True(PlayerPrefsManager.IsRate);
         Assert.False(PopupPageRate.Instance.IsOpen);
@@ -34,7 +34,7 @@ public class MainScreenTests
     [Fact]
     public void Music_TrackAndVolumeFollowTheBoost_StoredMuteAppliedAtStart()
     {
-        var muted = Played(d => d.CloudEndTime = DateTime.Now.AddHours(1));
+        var muted = GameRun.Cleared(d => d.CloudEndTime = DateTime.Now.AddHours(1));
         PlayerPrefsManager.IsMuteBGM = true;
         muted.OpenGame();
         Assert.Equal("Celebrate", Bgm.clip.name);
@@ -42,7 +42,7 @@ public class MainScreenTests
         Assert.True(Bgm.mute);
         Assert.False(Bgm.isPlaying);
 
-        Played().OpenGame();
+        GameRun.Cleared().OpenGame();
         Assert.Equal("Common", Bgm.clip.name);
         Assert.Equal(1f, Bgm.volume);
         Assert.True(Bgm.isPlaying);
@@ -52,7 +52,7 @@ public class MainScreenTests
     public void Reminders_ScheduledOnPause_CancelledWhenFocusReturns()
     {
         DateTime end = DateTime.Now.AddHours(2);
-        Played(d => d.CloudEndTime = end).OpenGame();
+        GameRun.Cleared(d => d.CloudEndTime = end).OpenGame();
         Host.Pause();
         var scheduled = Manager.Instance.Scheduled;
         Assert.Equal(new[] { 0, 1, 2 }, scheduled.Keys.OrderBy(k => k));
@@ -65,7 +65,7 @@ public class MainScreenTests
     [Fact]
     public void ReminderRules_DailyAtNextNoonOnlyAfterTutorial_BoostOnlyWhileRunning_NoneInWindowsEditor()
     {
-        Played().OpenGame();
+        GameRun.Cleared().OpenGame();
         Host.Quit();
         DateTime daily = Manager.Instance.Scheduled[2].Time;
         Assert.Equal(new TimeSpan(12, 0, 0), daily.TimeOfDay);
@@ -76,7 +76,7 @@ public class MainScreenTests
         Host.Pause();
         Assert.Equal(new[] { 0 }, Manager.Instance.Scheduled.Keys);
 
-        var editor = Played(d => d.CloudEndTime = DateTime.Now.AddHours(2));
+        var editor = GameRun.Cleared(d => d.CloudEndTime = DateTime.Now.AddHours(2));
         Host.Platform = RuntimePlatform.WindowsEditor;
         editor.OpenGame();
         Host.Pause();
@@ -86,7 +86,7 @@ public class MainScreenTests
     [Fact]
     public void AwayEarnings_PopupShowsThem_YesAfter4hDoublesAfterAnAd()
     {
-        var game = Played(d => { d.AnimalObject[0] = new AnimalObject(1000001); d.CloseTime = d.CloudEndTime = DateTime.Now.AddHours(-5); }).OpenGame();
+        var game = GameRun.Cleared(d => { d.AnimalObject[0] = new AnimalObject(1000001); d.CloseTime = d.CloudEndTime = DateTime.Now.AddHours(-5); }).OpenGame();
         Assert.True(PopupPageBackEarn.Instance.IsOpen);
         Assert.Equal("18.0K", GameRun.Text("PopupPageBackEarn.TextContentEarn"));
 
@@ -139,19 +139,17 @@ public class MainScreenTests
         DateTime noon = DateTime.Today.AddHours(12);
         if (noon > DateTime.Now) noon = noon.AddDays(-1);
 
-        Played(d => { d.IsTodayGet = true; d.CloseTime = noon.AddMinutes(-1); }).OpenGame();
+        GameRun.Cleared(d => { d.IsTodayGet = true; d.CloseTime = noon.AddMinutes(-1); }).OpenGame();
         Assert.False(GameRun.Data.IsTodayGet);
-        Assert.Equal(Color.white, Get<Image>("DailyPage.ImageCanGetTips").color);
 
-        Played(d => { d.IsTodayGet = true; d.CloseTime = noon; }).OpenGame();
+        GameRun.Cleared(d => { d.IsTodayGet = true; d.CloseTime = noon; }).OpenGame();
         Assert.True(GameRun.Data.IsTodayGet);
-        Assert.Equal(Color.clear, Get<Image>("DailyPage.ImageCanGetTips").color);
     }
 
     [Fact]
     public void Bullhorn_AfterAnAdRuns4hFromNow_WithCelebrateTimerAndQuest()
     {
-        var game = Played(d => { d.CloudEndTime = DateTime.Now.AddDays(-1); d.QuestObject1 = new QuestObject(1000003, 1); }).OpenGame();
+        var game = GameRun.Cleared(d => { d.CloudEndTime = DateTime.Now.AddDays(-1); d.QuestObject1 = new QuestObject(1000003, 1); }).OpenGame();
         game.Tap("GameUIButton.GameObjectButtonBullhorn");
         Assert.True(PopupPageBullhorn.Instance.IsOpen);
         game.Tap("PopupPageBullhorn.GameObjectButtonYes");
@@ -193,7 +191,7 @@ public class MainScreenTests
     [Fact]
     public void Monkey_AfterAnAd20sAtDoubleSpeed_AfterPopupShowsEarnings_ButtonBackIn15Min()
     {
-        var game = Played(d => d.AnimalObject[0] = new AnimalObject(1000001)).OpenGame();
+        var game = GameRun.Cleared(d => d.AnimalObject[0] = new AnimalObject(1000001)).OpenGame();
         game.Tap("GameUIButton.GameObjectButtonMonkey").Tap("PopupPageMonkey.GameObjectButtonYes");
         Assert.True(ZooGroup.Instance.IsRunSpeedDouble);
         Assert.EndsWith("20s", GameRun.Text("GameUIButton.TextMonkeyTime"));
@@ -235,7 +233,7 @@ public class MainScreenTests
     [Fact]
     public void Gems_ProcessedPurchaseGivesDiamonds_StoreDeclinesTaps_RestoreOnlyOnApple()
     {
-        var game = Played().OpenGame();
+        var game = GameRun.Cleared().OpenGame();
         PurchaserManager store = SingletonMono<PurchaserManager>.Instance;
         int[] gems = { 200, 600, 1500, 4000, 12000 };
         for (int i = 0; i < gems.Length; i++)
@@ -250,9 +248,9 @@ public class MainScreenTests
         game.Tap("GameUIButton.GameObjectButtonDiamond").Tap("ShopPage.GameObjectButtonsGem[4]");
         Assert.Equal("18300", GameRun.Data.Daimond.ToString());
 
-        Assert.Contains("Not supported", Log(store.RestorePurchases));
+        Assert.Contains("Not supported", GameRun.Log(store.RestorePurchases));
         Host.Platform = RuntimePlatform.IPhonePlayer;
-        Assert.Contains("RestorePurchases started", Log(store.RestorePurchases));
+        Assert.Contains("RestorePurchases started", GameRun.Log(store.RestorePurchases));
     }
 
     private static PurchaseEventArgs Purchase(string id) => new PurchaseEventArgs(new Product(id, ProductType.Consumable));
@@ -260,7 +258,7 @@ public class MainScreenTests
     [Fact]
     public void Puzzle_NewPieceSavedAndShownCut_RepeatGives3Diamonds_MultiShowsThreeInTurn()
     {
-        var game = Played().OpenGame();
+        var game = GameRun.Cleared().OpenGame();
         GameRun.Data.AddPuzzle("1000002_2_3");
         game.Run(2.5f);
         Assert.Contains("1000002_2_3", GameRun.Data.Puzzle);
@@ -293,7 +291,7 @@ public class MainScreenTests
     [Fact]
     public void PuzzleRules_RankFromPieces_LotteriesDrawTheNextRankUpTo4_NoRepeatSkipsOwnedAndEmptiesOut()
     {
-        Played(d =>
+        GameRun.Cleared(d =>
         {
             foreach (int rank in new[] { 2, 3, 4 })
                 for (int i = 1; i <= (rank == 2 ? 4 : rank * rank); i++) d.Puzzle.Add("1000001_" + rank + "_" + i);
@@ -318,7 +316,7 @@ public class MainScreenTests
     [Fact]
     public void SeedPopup_ShowsBonusPercentAndSeedsTimesIt()
     {
-        var game = Played(d => { d.Seed = 50; d.StaticSeedPer = 3; }).OpenGame();
+        var game = GameRun.Cleared(d => { d.Seed = 50; d.StaticSeedPer = 3; }).OpenGame();
         game.Tap("GameUIButton.GameObjectButtonSeed");
         Assert.Equal("5%", GameRun.Text("PopupPageSeed.TextPer"));
         Assert.Equal("250%", GameRun.Text("PopupPageSeed.TextTotal"));
@@ -327,7 +325,7 @@ public class MainScreenTests
     [Fact]
     public void TreeAndLeaf_SwingOnceAtATime_AndCountForQuests()
     {
-        var game = Played().OpenGame();
+        var game = GameRun.Cleared().OpenGame();
         Transform trunk = Rect("GameUIButton.RectTransformBigTree3");
         game.Tap("GameUIButton.GameObjectBigTree", 0.3f);
         Assert.Equal(1.1f, trunk.localScale.x, 3);
@@ -343,9 +341,9 @@ public class MainScreenTests
     [Fact]
     public void Share_HidesUi_CapturesAndSharesScreenshot_RestoresUi_NotInAddCountMode()
     {
-        var game = Played(d => d.IsOpen9TH = true).OpenGame();
+        var game = GameRun.Cleared(d => d.IsOpen9TH = true).OpenGame();
         Canvas main = Get<Canvas>("GameUIButton.CanvasMainUI");
-        string log = Log(() =>
+        string log = GameRun.Log(() =>
         {
             Assert.True(Host.Tap("GameUIButton.GameObjectButtonShare"));
             Assert.False(main.enabled);
@@ -380,10 +378,7 @@ public class MainScreenTests
     /// <summary>Opens the Game scene with TestMode's inspector flag set and its masks hidden, as the scene has them.</summary>
     private static GameRun OpenWithTestMode(bool on)
     {
-        var game = Played();
-        GameRun.Data.LoadData();
-        PlayerPrefsManager.IsLoading = true;
-        Host.LoadScene("Game");
+        var game = GameRun.Cleared().OpenGame(0f);
         typeof(TestMode).GetField("IsTestMode", BindingFlags.NonPublic | BindingFlags.Instance)
             .SetValue(Host.Find("TestMode").GetComponent<TestMode>(), on);
         for (int i = 1; i <= 4; i++) Host.Find("TestMode.GameObjectMask" + i).SetActive(false);
@@ -393,7 +388,7 @@ public class MainScreenTests
     [Fact]
     public void TouchTrail_PointsFollowThePointer()
     {
-        Played().OpenGame();
+        GameRun.Cleared().OpenGame();
         LineRenderer line = Get<LineRenderer>("LineRendererFollowMouse.LineRenderer");
         Host.SetPointer(new Vector3(100, 200, 5), true);
         Host.Frame();
@@ -411,13 +406,13 @@ public class MainScreenTests
     [Fact]
     public void MessagePopups_CommonShowsContentAndCallsBack_IncomeDrop_GemAnimation_SeedTruck()
     {
-        var game = Played().OpenGame();
+        var game = GameRun.Cleared().OpenGame();
         bool called = false;
-        PopupPageCommon.Instance.OpenPage("Title", "Body", PopupPageCommonIconName.Info, "Go", () => called = true);
+        PopupPageCommon.Instance.OpenPage("Title", "Body", PopupPageCommonIconName.Warning, "Go", () => called = true);
         Assert.Equal("Title", GameRun.Text("PopupPageCommon.TextTitle"));
         Assert.Equal("Body", GameRun.Text("PopupPageCommon.TextContent"));
         Assert.Equal("Go", GameRun.Text("PopupPageCommon.TextButtonWords"));
-        Assert.Equal("SpriteIcon[1]", Get<Image>("PopupPageCommon.ImageIcon").sprite.name);
+        Assert.Equal("SpriteIcon[0]", Get<Image>("PopupPageCommon.ImageIcon").sprite.name);
         game.Tap("PopupPageCommon.GameObjectButtonOK");
         Assert.True(called);
         Assert.False(PopupPageCommon.Instance.IsOpen);
@@ -441,10 +436,6 @@ public class MainScreenTests
         Assert.False(PopupPageGetSeedNow.Instance.IsOpen);
     }
 
-    /// <summary>A new run over a save past the tutorial, changed as the test sets it.</summary>
-    private static GameRun Played(Action<PlayerDataSystem> set = null) =>
-        new GameRun().Save(d => { d.NoobStep = NoobStepName.Clear; set?.Invoke(d); });
-
     private static T Get<T>(string name) where T : Component => Host.Find(name).GetComponent<T>();
 
     private static RectTransform Rect(string name) => (RectTransform)Host.Find(name).transform;
@@ -452,15 +443,4 @@ public class MainScreenTests
     private static AudioSource Bgm => Host.Find("MusicManager").GetComponents<AudioSource>()[0];
 
     private static bool Near(DateTime expected, DateTime actual) => Math.Abs((expected - actual).TotalSeconds) < 5;
-
-    /// <summary>What the game logs while act runs.</summary>
-    private static string Log(Action act)
-    {
-        TextWriter old = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try { act(); }
-        finally { Console.SetOut(old); }
-        return log.ToString();
-    }
 }

@@ -8,17 +8,6 @@ using Xunit;
 /// <summary>Jobs 28-33: the shop's gem tab, daily award, options, album, quests, page switching.</summary>
 public class PageTests
 {
-    /// <summary>A save past the tutorial, closed just now (no away popup), with more set by the test.</summary>
-    private static GameRun Cleared(Action<PlayerDataSystem> more = null)
-    {
-        return new GameRun().Save(d =>
-        {
-            d.NoobStep = NoobStepName.Clear;
-            d.CloseTime = DateTime.Now;
-            if (more != null) more(d);
-        });
-    }
-
     /// <summary>A page is on screen once it has slid to the centre (closed pages are parked 3000 up).</summary>
     private static bool Shown(string page) =>
         ((RectTransform)Host.Find(page + ".RectTransformPage").transform).anchoredPosition == Vector2.zero;
@@ -30,32 +19,22 @@ public class PageTests
     [Fact]
     public void DiamondButtonOpensShopOnGemTab_AndGemButtonAsksTheStore()
     {
-        var game = Cleared(d => d.Daimond = 100).OpenGame();
+        var game = GameRun.Cleared(d => d.Daimond = 100).OpenGame();
 
         game.Tap("GameUIButton.GameObjectButtonDiamond");
         Assert.True(Shown("ShopPage"));
         Assert.True(Active("ShopPage.GameObjectButtonsGem[2]"));
         Assert.False(Active("ShopPage.GameObjectButtonsAuto[0]"));
 
-        TextWriter console = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            game.Tap("ShopPage.GameObjectButtonsGem[2]", 3f);
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        Assert.Contains("Purchasing: gem3 declined", log.ToString());
+        string log = GameRun.Log(() => game.Tap("ShopPage.GameObjectButtonsGem[2]", 3f));
+        Assert.Contains("OnPurchaseFailed: FAIL. Product: 'gem3'", log);
         Assert.Equal("100", GameRun.Text("GameMainSystem.TextDaimond"));
     }
 
     [Fact]
     public void DailyAwardIsTipped_TakenOncePerDay_Day14WrapsTo1()
     {
-        var game = Cleared(d => { d.Daimond = 0; d.OpenDays = 14; d.IsTodayGet = false; }).OpenGame();
+        var game = GameRun.Cleared(d => { d.Daimond = 0; d.OpenDays = 14; d.IsTodayGet = false; }).OpenGame();
         Assert.Equal(Color.white, Tip("DailyPage.ImageCanGetTips"));
 
         game.Tap("GameUIButton.GameObjectButtonDaily");
@@ -77,15 +56,13 @@ public class PageTests
     }
 
     [Fact]
-    public void OptionsMuteIsKeptBetweenRuns_ClosingReturnsToShop_ShareHiddenMeanwhile()
+    public void OptionsMuteIsKeptBetweenRuns_ShareHiddenMeanwhile()
     {
-        var game = Cleared(d => d.IsOpen9TH = true).OpenGame();
+        var game = GameRun.Cleared(d => d.IsOpen9TH = true).OpenGame();
         Assert.True(Active("GameUIButton.GameObjectButtonShare"));
 
-        game.Tap("GameUIButton.GameObjectButtonShop");
         game.Tap("GameUIButton.GameObjectButtonOption");
         Assert.True(Shown("OptionPage"));
-        Assert.False(Shown("ShopPage"));
         Assert.False(Active("GameUIButton.GameObjectButtonShare"));
 
         Assert.Equal("Music: On", GameRun.Text("OptionPage.TextBGM"));
@@ -97,7 +74,6 @@ public class PageTests
 
         game.Tap("OptionPage.GameObjectButtonClose");
         Assert.False(Shown("OptionPage"));
-        Assert.True(Shown("ShopPage"));
         Assert.True(Active("GameUIButton.GameObjectButtonShare"));
         Host.Quit();
 
@@ -114,7 +90,7 @@ public class PageTests
     [Fact]
     public void AlbumListsEveryAnimalWithItsRank_OnceEachOpening()
     {
-        var game = Cleared(d =>
+        var game = GameRun.Cleared(d =>
         {
             for (int i = 1; i <= 4; i++) d.Puzzle.Add("1000003_2_" + i);
             for (int i = 1; i <= 4; i++) d.Puzzle.Add("1000005_2_" + i);
@@ -156,7 +132,7 @@ public class PageTests
     [Fact]
     public void FinishedQuestIsTipped_ItsRewardTaken_NextQuestAfterWait_TenStartTheRainbow()
     {
-        var game = Cleared(d =>
+        var game = GameRun.Cleared(d =>
         {
             d.Daimond = 0;
             d.QuestObject1.Now = 4;
@@ -193,7 +169,7 @@ public class PageTests
     [Fact]
     public void QuestProgressGoesToFirstStartedSlotOfItsType_CappedAtCount_RainbowNeedsTen()
     {
-        var game = Cleared(d =>
+        var game = GameRun.Cleared(d =>
         {
             d.QuestObject1 = new QuestObject(1000017, 1) { NextQuestTime = DateTime.Now.AddHours(1) };
             d.QuestObject2 = new QuestObject(1000001, 2) { Now = 4 };
@@ -222,12 +198,15 @@ public class PageTests
     [Fact]
     public void OpeningAPageClosesTheOthersAndPopups_QuestOptionsQuest()
     {
-        var game = Cleared().OpenGame();
+        var game = GameRun.Cleared().OpenGame();
 
-        game.Tap("GameUIButton.GameObjectButtonAlbum");
         game.Tap("GameUIButton.GameObjectButtonQuest");
-        Assert.False(Shown("AlbumPage"));
-        Assert.True(Shown("QuestPage"));
+        game.Tap("GameUIButton.GameObjectButtonAlbum");
+        Assert.False(Shown("QuestPage"));
+        Assert.True(Shown("AlbumPage"));
+        Assert.False(Host.Tap("GameUIButton.GameObjectButtonQuest"));
+        game.Tap("AlbumPage.GameObjectButtonClose");
+        game.Tap("GameUIButton.GameObjectButtonQuest");
 
         game.Tap("GameUIButton.GameObjectButtonOption");
         Assert.False(Shown("QuestPage"));

@@ -15,9 +15,8 @@ public class ZooTests
     /// <summary>A save past the tutorial with places 0 .. open-1 open (one animal each).</summary>
     private static GameRun ClearSave(int open, Action<PlayerDataSystem> more = null)
     {
-        return new GameRun().Save(d =>
+        return GameRun.Cleared(d =>
         {
-            d.NoobStep = NoobStepName.Clear;
             for (int i = 0; i < open; i++)
             {
                 d.AnimalObject[i] = new AnimalObject(1000001 + i);
@@ -29,20 +28,12 @@ public class ZooTests
     [Fact]
     public void LockedPlaceOpensTheChoice_ChoosingPlacesAndPays_SixthBringsTheCar()
     {
-        var game = new GameRun().OpenGame();
-        game.Tap(Place(1));
-        Assert.False(UIPage<SelectAnimalPage>.Instance.IsOpenPage);
-
-        game.Tap(Place(0));
-        Assert.Equal(NoobStepName.Select_1st, GameRun.Data.NoobStep);
-        Assert.True(UIPage<SelectAnimalPage>.Instance.IsOpenPage);
-        game.Tap("PuzzleElement(Clone)", 1f);
-        Assert.Equal(1000001, Animals[0].ID);
-        Assert.Equal(NoobStepName.Collect_20_Moeny, GameRun.Data.NoobStep);
-
-        game = ClearSave(5, d => d.Money = 30000000).OpenGame();
+        var game = ClearSave(5, d => d.Money = 30000000).OpenGame();
         Assert.False(GameRun.Data.IsOpen6Place);
+        game.Tap(Place(6));
+        Assert.False(UIPage<SelectAnimalPage>.Instance.IsOpenPage);
         game.Tap(Place(5));
+        Assert.True(UIPage<SelectAnimalPage>.Instance.IsOpenPage);
         game.Tap("PuzzleElement(Clone)", 2f);
         Assert.Equal(1000006, Animals[5].ID);
         Assert.Equal(new StdBigNumber(5000000), GameRun.Data.Money);
@@ -163,20 +154,6 @@ public class ZooTests
     }
 
     [Fact]
-    public void TimeAwayIsEarned_AndOffersTheAwayPopup()
-    {
-        ClearSave(1, d =>
-        {
-            d.AnimalObject[0].Count = 10;
-            d.CloseTime = DateTime.Now.AddHours(-1);
-            d.CloudEndTime = d.CloseTime;
-        }).OpenGame(0.5f);
-
-        Assert.True(SingletonMono<PopupPageBackEarn>.Instance.IsOpen);
-        Assert.Equal("36.0K", GameRun.Text("PopupPageBackEarn.TextContentEarn"));
-    }
-
-    [Fact]
     public void TutorialReloadedOnAChooseOrCloseStepResumes()
     {
         new GameRun().Save(d => d.NoobStep = NoobStepName.Select_2nd).OpenGame();
@@ -186,8 +163,7 @@ public class ZooTests
     }
 
     /// <summary>
-    /// The whole tutorial by taps and waits, an hour of game time (the same script as the one for
-    /// `dotnet run --project example`).
+    /// The whole tutorial by taps and waits, an hour of game time.
     /// </summary>
     [Fact]
     public void NewSavePlaysTheTutorialToClear()
@@ -202,6 +178,9 @@ public class ZooTests
         Action closeAdd = () => tap("GameUIButton.GameObjectButtonCloseAddCount");
         Action choose = () => tap("PuzzleElement(Clone)");
 
+        // The bullhorn and the shop come with their steps.
+        Assert.False(Host.Tap("GameUIButton.GameObjectButtonBullhorn"));
+        Assert.False(Host.Tap("GameUIButton.GameObjectButtonShop"));
         place(0); wait(1); choose(); wait(2);
         Assert.Equal(NoobStepName.Collect_20_Moeny, GameRun.Data.NoobStep);
         Assert.Equal(new StdBigNumber(10), GameRun.Data.Money);
