@@ -19,7 +19,7 @@ namespace BigNumber
         /// <summary>Parses plain decimal digits, with an optional leading minus sign.</summary>
         public StdBigNumber(string number)
         {
-            value = BigInteger.Parse(number, NumberStyles.AllowLeadingSign | NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite, CultureInfo.InvariantCulture);
+            value = BigInteger.Parse(number, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture);
         }
 
         public StdBigNumber(int number)
@@ -39,8 +39,6 @@ namespace BigNumber
         }
 
         public static implicit operator StdBigNumber(int number) => new StdBigNumber(number);
-
-        public static implicit operator StdBigNumber(long number) => new StdBigNumber(new BigInteger(number));
 
         public static StdBigNumber operator +(StdBigNumber a, StdBigNumber b) => new StdBigNumber(a.value + b.value);
 

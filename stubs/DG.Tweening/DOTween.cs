@@ -15,14 +15,6 @@ namespace DG.Tweening
             EngineHooks.OnReset += () => tweens.Clear();
         }
 
-        /// <summary>Stops every tween without completing it; returns how many were stopped.</summary>
-        public static int KillAll()
-        {
-            int count = tweens.Count;
-            tweens.Clear();
-            return count;
-        }
-
         internal static T Add<T>(T tween) where T : Tween
         {
             tweens.Add(tween);

@@ -36,12 +36,6 @@ namespace DG.Tweening
             }));
         }
 
-        /// <summary>Changes localScale to endValue on all three axes.</summary>
-        public static Tweener DOScale(this Transform target, float endValue, float duration)
-        {
-            return DOScale(target, new Vector3(endValue, endValue, endValue), duration);
-        }
-
         /// <summary>Turns localEulerAngles to endValue.</summary>
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration)
         {
@@ -59,16 +53,6 @@ namespace DG.Tweening
             {
                 Vector3 from = target.position;
                 return t => target.position = Lerp(from, endValue, t);
-            }));
-        }
-
-        /// <summary>Moves localPosition to endValue.</summary>
-        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
-        {
-            return DOTween.Add(new Tweener(target, duration, () =>
-            {
-                Vector3 from = target.localPosition;
-                return t => target.localPosition = Lerp(from, endValue, t);
             }));
         }
 

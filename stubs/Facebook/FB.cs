@@ -1,4 +1,4 @@
-// Stand-in for the Facebook SDK: Init marks it initialized and app events are only logged.
+// Stand-in for the Facebook SDK: Init marks it initialized and app events are only logged (by name).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -19,22 +19,10 @@ namespace Facebook.Unity
             Debug.Log("FB: Init");
         }
 
-        /// <summary>Logs the event, its value and its parameters on one line.</summary>
+        /// <summary>Logs the event's name (the game passes no value or parameters).</summary>
         public static void LogAppEvent(string logEvent, float? valueToSum = null, Dictionary<string, object> parameters = null)
         {
-            string line = "FB: LogAppEvent " + logEvent;
-            if (valueToSum.HasValue)
-            {
-                line += " " + valueToSum.Value;
-            }
-            if (parameters != null)
-            {
-                foreach (KeyValuePair<string, object> pair in parameters)
-                {
-                    line += " " + pair.Key + "=" + pair.Value;
-                }
-            }
-            Debug.Log(line);
+            Debug.Log("FB: LogAppEvent " + logEvent);
         }
     }
 }

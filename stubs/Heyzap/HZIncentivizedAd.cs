@@ -45,18 +45,14 @@ namespace Heyzap
             listener = adDisplayListener;
         }
 
-        /// <summary>Plays the fetched ad: the listener hears "show", "audio_finished", "hide" at once.</summary>
+        /// <summary>Plays the fetched ad (callers check IsAvailable first): the listener hears "show",
+        /// "audio_finished", "hide" at once.</summary>
         public static void Show()
         {
             if (fetchFailed)
             {
                 Debug.Log("Heyzap: incentivized ad fetch_failed");
                 listener?.Invoke("fetch_failed", string.Empty);
-                return;
-            }
-            if (!fetched)
-            {
-                Debug.Log("Heyzap: no incentivized ad fetched");
                 return;
             }
             Debug.Log("Heyzap: incentivized ad shown");

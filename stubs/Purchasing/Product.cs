@@ -38,16 +38,14 @@ namespace UnityEngine.Purchasing
 
     public class ProductDefinition
     {
-        public ProductDefinition(string id, ProductType type)
+        internal ProductDefinition(string id)
         {
             this.id = id;
             storeSpecificId = id;
-            this.type = type;
         }
 
         public string id { get; }
         public string storeSpecificId { get; }
-        public ProductType type { get; }
     }
 
     public class ProductMetadata
@@ -58,9 +56,10 @@ namespace UnityEngine.Purchasing
 
     public class Product
     {
+        /// <summary>The type is not kept: nothing in the stand-in store depends on it.</summary>
         public Product(string id, ProductType type)
         {
-            definition = new ProductDefinition(id, type);
+            definition = new ProductDefinition(id);
         }
 
         public ProductDefinition definition { get; }
@@ -79,8 +78,6 @@ namespace UnityEngine.Purchasing
         {
             this.products = new List<Product>(products).ToArray();
         }
-
-        public Product[] all => products;
 
         /// <summary>The product with this id, or null.</summary>
         public Product WithID(string id)

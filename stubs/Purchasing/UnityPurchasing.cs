@@ -5,11 +5,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing
 {
+    /// <summary>What the stand-in store calls on the game's listener. Unity's OnInitializeFailed and
+    /// ProcessPurchase are left out: initializing always succeeds and no purchase goes through.</summary>
     public interface IStoreListener
     {
         void OnInitialized(IStoreController controller, IExtensionProvider extensions);
-        void OnInitializeFailed(InitializationFailureReason error);
-        PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
         void OnPurchaseFailed(Product i, PurchaseFailureReason p);
     }
 

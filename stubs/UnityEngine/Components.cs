@@ -102,20 +102,15 @@ namespace UnityEngine
 
         public void Play() => isPlaying = clip != null;
 
-        public void Stop() => isPlaying = false;
-
         public void PlayOneShot(AudioClip clip) { }
     }
 
     public class LineRenderer : Component
     {
-        private Vector3[] positions = new Vector3[2];
+        private readonly Vector3[] positions = new Vector3[2];
 
-        public int positionCount
-        {
-            get => positions.Length;
-            set => Array.Resize(ref positions, value);
-        }
+        /// <summary>Always 2 in this stand-in.</summary>
+        public int positionCount => positions.Length;
 
         public void SetPosition(int index, Vector3 position) => positions[index] = position;
 

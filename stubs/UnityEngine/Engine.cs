@@ -27,13 +27,11 @@ namespace UnityEngine
         /// <summary>The objects a scene build made itself, before wiring.</summary>
         internal static readonly HashSet<GameObject> PlacedObjects = new HashSet<GameObject>();
         internal static string SceneName = string.Empty;
-        internal static int SceneIndex = -1;
 
         private static readonly Assembly StubsAssembly = typeof(Object).Assembly;
         private static List<Component> batch;
         private static int requestedScene = -1;
         private static readonly List<AsyncOperation> requestedOperations = new List<AsyncOperation>();
-        private static bool inFrame;
 
         private static readonly Predicate<GameObject> DeadObject = o => o.destroyed;
         private static readonly Predicate<MonoBehaviour> DeadBehaviour = b => b.destroyed;
@@ -44,7 +42,7 @@ namespace UnityEngine
         /// <summary>Unity's messages of a MonoBehaviour type (private ones too, also on base classes).</summary>
         internal sealed class Messages
         {
-            public MethodInfo Awake, Start, Update, Pause, Focus, Quit, Destroy;
+            public MethodInfo Awake, Start, Update, Pause, Focus, Quit;
         }
 
         private static readonly Dictionary<Type, Messages> messageCache = new Dictionary<Type, Messages>();
@@ -62,7 +60,6 @@ namespace UnityEngine
                     Pause = FindMessage(type, "OnApplicationPause", BoolArgument),
                     Focus = FindMessage(type, "OnApplicationFocus", BoolArgument),
                     Quit = FindMessage(type, "OnApplicationQuit", Type.EmptyTypes),
-                    Destroy = FindMessage(type, "OnDestroy", Type.EmptyTypes),
                 };
                 messageCache[type] = m;
             }
@@ -255,7 +252,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(flags))
                 {
                     if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
-                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsDefined(typeof(HideInInspector), false)) continue;
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
                     Type valueType = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
                     if (typeof(Object).IsAssignableFrom(valueType)) list.Add(f);
                 }
@@ -415,7 +412,7 @@ namespace UnityEngine
                         co.waitFor = operation;
                         return;
                     default:
-                        return; // WaitForEndOfFrame and anything else: the next frame
+                        return; // anything else: the next frame
                 }
             }
         }
@@ -435,23 +432,23 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- destroy
 
-        private static void DestroyNow(Object obj, bool sendOnDestroy)
+        private static void DestroyNow(Object obj)
         {
             if (obj.destroyed) return;
             if (obj is GameObject go)
             {
                 Transform t = go.transform;
                 Transform[] children = t.children.ToArray();
-                foreach (Transform child in children) DestroyNow(child.gameObject, sendOnDestroy);
+                foreach (Transform child in children) DestroyNow(child.gameObject);
                 Component[] components = go.components.ToArray();
-                foreach (Component c in components) DestroyComponent(c, sendOnDestroy);
+                foreach (Component c in components) DestroyComponent(c);
                 go.destroyed = true;
                 t.parentTransform?.children.Remove(t);
             }
             else if (obj is Component c)
             {
                 if (c is Transform) return;
-                DestroyComponent(c, sendOnDestroy);
+                DestroyComponent(c);
                 c.owner.components.Remove(c);
             }
             else
@@ -460,21 +457,17 @@ namespace UnityEngine
             }
         }
 
-        private static void DestroyComponent(Component c, bool sendOnDestroy)
+        private static void DestroyComponent(Component c)
         {
             if (c.destroyed) return;
-            if (c is MonoBehaviour b)
-            {
-                StopCoroutines(b);
-                if (sendOnDestroy && b.awoken && b.messages?.Destroy != null) Call(b, b.messages.Destroy, false);
-            }
+            if (c is MonoBehaviour b) StopCoroutines(b);
             c.destroyed = true;
         }
 
         private static void FlushDestroys()
         {
             if (DestroyQueue.Count == 0) return;
-            for (int i = 0; i < DestroyQueue.Count; i++) DestroyNow(DestroyQueue[i], true);
+            for (int i = 0; i < DestroyQueue.Count; i++) DestroyNow(DestroyQueue[i]);
             DestroyQueue.Clear();
             SceneObjects.RemoveAll(DeadObject);
             Behaviours.RemoveAll(DeadBehaviour);
@@ -482,10 +475,10 @@ namespace UnityEngine
         }
 
         /// <summary>Destroys every object of the scene and stops every coroutine.</summary>
-        private static void UnloadAll(bool sendOnDestroy)
+        private static void UnloadAll()
         {
             GameObject[] all = SceneObjects.ToArray();
-            foreach (GameObject go in all) DestroyNow(go, sendOnDestroy);
+            foreach (GameObject go in all) DestroyNow(go);
             SceneObjects.Clear();
             Behaviours.Clear();
             foreach (Coroutine co in Coroutines) co.done = true;
@@ -516,9 +509,8 @@ namespace UnityEngine
         internal static void LoadSceneNow(int index)
         {
             if (index < 0 || index >= BuildList.Count) throw new ArgumentException("No scene " + index + " in the build list.");
-            UnloadAll(true);
+            UnloadAll();
             SceneName = BuildList[index].name;
-            SceneIndex = index;
             Links.Clear();
             PlacedObjects.Clear();
             RunBatch(() =>
@@ -535,66 +527,53 @@ namespace UnityEngine
         /// screenshots, destroys and a scene load asked for during the frame.</summary>
         internal static void Frame()
         {
-            if (inFrame) throw new InvalidOperationException("Frame() called during a frame.");
-            inFrame = true;
-            try
+            FrameCount++;
+            TimeNow += 1.0 / 60.0;
+            Input.downThisFrame = Input.downNextFrame;
+            Input.downNextFrame = false;
+
+            int count = Behaviours.Count;
+            for (int i = 0; i < count; i++)
             {
-                FrameCount++;
-                TimeNow += 1.0 / 60.0;
-                Input.downThisFrame = Input.downNextFrame;
-                Input.downNextFrame = false;
-
-                int count = Behaviours.Count;
-                for (int i = 0; i < count; i++)
-                {
-                    MonoBehaviour b = Behaviours[i];
-                    if (b.started || b.destroyed || !b.enabled || !b.owner.activeInHierarchy) continue;
-                    b.started = true;
-                    b.startCall?.Invoke();
-                }
-                for (int i = 0; i < count; i++)
-                {
-                    MonoBehaviour b = Behaviours[i];
-                    if (!b.started || b.updateCall == null || b.destroyed || !b.enabled || !b.owner.activeInHierarchy) continue;
-                    b.updateCall();
-                }
-
-                int coroutineCount = Coroutines.Count;
-                bool anyDone = false;
-                for (int i = 0; i < coroutineCount; i++)
-                {
-                    Coroutine co = Coroutines[i];
-                    if (!co.done && co.lastFrame != FrameCount)
-                    {
-                        co.lastFrame = FrameCount;
-                        Resume(co);
-                    }
-                    anyDone |= co.done;
-                }
-                if (anyDone) Coroutines.RemoveAll(DoneCoroutine);
-
-                EngineHooks.RaiseAfterUpdate(DeltaTime);
-
-                Input.downThisFrame = false;
-                WriteScreenshots();
-                FlushDestroys();
-                if (requestedScene >= 0)
-                {
-                    int index = requestedScene;
-                    AsyncOperation[] operations = requestedOperations.ToArray();
-                    requestedScene = -1;
-                    requestedOperations.Clear();
-                    LoadSceneNow(index);
-                    foreach (AsyncOperation operation in operations)
-                    {
-                        operation.progress = 1f;
-                        operation.isDone = true;
-                    }
-                }
+                MonoBehaviour b = Behaviours[i];
+                if (b.started || b.destroyed || !b.enabled || !b.owner.activeInHierarchy) continue;
+                b.started = true;
+                b.startCall?.Invoke();
             }
-            finally
+            for (int i = 0; i < count; i++)
             {
-                inFrame = false;
+                MonoBehaviour b = Behaviours[i];
+                if (!b.started || b.updateCall == null || b.destroyed || !b.enabled || !b.owner.activeInHierarchy) continue;
+                b.updateCall();
+            }
+
+            int coroutineCount = Coroutines.Count;
+            bool anyDone = false;
+            for (int i = 0; i < coroutineCount; i++)
+            {
+                Coroutine co = Coroutines[i];
+                if (!co.done && co.lastFrame != FrameCount)
+                {
+                    co.lastFrame = FrameCount;
+                    Resume(co);
+                }
+                anyDone |= co.done;
+            }
+            if (anyDone) Coroutines.RemoveAll(DoneCoroutine);
+
+            EngineHooks.RaiseAfterUpdate(DeltaTime);
+
+            Input.downThisFrame = false;
+            WriteScreenshots();
+            FlushDestroys();
+            if (requestedScene >= 0)
+            {
+                int index = requestedScene;
+                AsyncOperation[] operations = requestedOperations.ToArray();
+                requestedScene = -1;
+                requestedOperations.Clear();
+                LoadSceneNow(index);
+                foreach (AsyncOperation operation in operations) operation.isDone = true;
             }
         }
 
@@ -616,7 +595,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             batch = null;
-            UnloadAll(false);
+            UnloadAll();
             TimeNow = 0;
             FrameCount = 0;
             requestedScene = -1;
@@ -625,7 +604,6 @@ namespace UnityEngine
             Links.Clear();
             PlacedObjects.Clear();
             SceneName = string.Empty;
-            SceneIndex = -1;
             Resources.ClearCache();
             PlayerPrefs.ClearCache();
             Application.isEditor = false;

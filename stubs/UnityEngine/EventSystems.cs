@@ -4,9 +4,7 @@ using UnityEngine;
 
 namespace UnityEngine.EventSystems
 {
-    public class BaseEventData { }
-
-    public class PointerEventData : BaseEventData { }
+    public class PointerEventData { }
 
     public class EventTrigger : MonoBehaviour
     {

@@ -8,21 +8,10 @@ namespace UnityEngine
 {
     public static class Host
     {
-        /// <summary>Adds a scene to the build list (its index is its place in the list); a name already
-        /// there gets the new build. build creates the scene's objects
-        /// (new GameObject(cls).AddComponent&lt;Cls&gt;()); wiring and Awake wait until all exist.</summary>
-        public static void AddScene(string name, Action build)
-        {
-            for (int i = 0; i < Engine.BuildList.Count; i++)
-            {
-                if (Engine.BuildList[i].name == name)
-                {
-                    Engine.BuildList[i] = (name, build);
-                    return;
-                }
-            }
-            Engine.BuildList.Add((name, build));
-        }
+        /// <summary>Adds a scene to the end of the build list (its index is its place in the list).
+        /// build creates the scene's objects (new GameObject(cls).AddComponent&lt;Cls&gt;()); wiring
+        /// and Awake wait until all exist.</summary>
+        public static void AddScene(string name, Action build) => Engine.BuildList.Add((name, build));
 
         public static void ClearScenes() => Engine.BuildList.Clear();
 

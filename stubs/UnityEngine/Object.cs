@@ -1,5 +1,5 @@
 // Stand-in engine (not Unity): Object (with Unity's "fake null"), GameObject, Component, Behaviour,
-// MonoBehaviour, Transform, RectTransform and the inspector attributes.
+// MonoBehaviour, Transform, RectTransform and the attributes SerializeField and RequireComponent.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -28,13 +28,6 @@ namespace UnityEngine
 
         /// <summary>A new active GameObject named original.name + "(Clone)" with fresh, wired and Awake'd components of the same types.</summary>
         public static GameObject Instantiate(GameObject original) => Engine.Instantiate(original);
-
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            if (original is GameObject go) return (T)(Object)Engine.Instantiate(go);
-            if (original is Component c) return (T)(Object)Engine.Instantiate(c.gameObject).GetComponent(c.GetType());
-            throw new NotSupportedException("Instantiate: only GameObjects and components in this stand-in");
-        }
 
         public static Object FindObjectOfType(Type type)
         {
@@ -112,8 +105,6 @@ namespace UnityEngine
         /// <summary>Always a RectTransform in this stand-in.</summary>
         public Transform transform => rectTransform;
 
-        public GameObject gameObject => this;
-
         public bool activeSelf => active;
 
         public bool activeInHierarchy
@@ -178,10 +169,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => owner.GetComponent<T>();
-
-        public Component GetComponent(Type type) => owner.GetComponent(type);
-
-        public T[] GetComponents<T>() => owner.GetComponents<T>();
     }
 
     public class Behaviour : Component
@@ -211,26 +198,12 @@ namespace UnityEngine
         private Vector3 scale = Vector3.one;
         private Vector3 euler;
 
-        public Transform parent
-        {
-            get => parentTransform;
-            set => SetParent(value);
-        }
-
-        public void SetParent(Transform parent) => SetParent(parent, true);
-
+        /// <summary>Keeps the local position and angles (every caller passes worldPositionStays false).</summary>
         public void SetParent(Transform parent, bool worldPositionStays)
         {
-            Vector3 world = position;
-            Vector3 worldEuler = eulerAngles;
             parentTransform?.children.Remove(this);
             parentTransform = parent;
             parent?.children.Add(this);
-            if (worldPositionStays)
-            {
-                position = world;
-                eulerAngles = worldEuler;
-            }
         }
 
         public void SetAsFirstSibling()
@@ -268,12 +241,6 @@ namespace UnityEngine
             get => euler;
             set => euler = value;
         }
-
-        public Vector3 eulerAngles
-        {
-            get => parentTransform == null ? euler : parentTransform.eulerAngles + euler;
-            set => euler = parentTransform == null ? value : value - parentTransform.eulerAngles;
-        }
     }
 
     public sealed class RectTransform : Transform
@@ -292,30 +259,10 @@ namespace UnityEngine
             get => size;
             set => size = value;
         }
-
-        public Rect rect => new Rect(-size.x / 2f, -size.y / 2f, size.x, size.y);
     }
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public sealed class HeaderAttribute : Attribute
-    {
-        public readonly string header;
-        public HeaderAttribute(string header) { this.header = header; }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class RangeAttribute : Attribute
-    {
-        public readonly float min;
-        public readonly float max;
-        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
-    }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute

@@ -1,5 +1,5 @@
-// Stand-in engine (not Unity): Time, Input, Screen, Debug, Application, the coroutine yield types,
-// AsyncOperation and ScreenCapture. The host (UnityEngine.Host) drives the time and the input.
+// Stand-in engine (not Unity): Time, Input, Screen, Debug, Application, the coroutine types
+// (Coroutine, WaitForSeconds, AsyncOperation) and ScreenCapture. The host (UnityEngine.Host) drives the time and the input.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,10 +10,6 @@ namespace UnityEngine
     {
         /// <summary>Fixed: every frame is 1/60 s of game time.</summary>
         public static float deltaTime => Engine.DeltaTime;
-
-        public static float time => (float)Engine.TimeNow;
-
-        public static int frameCount => Engine.FrameCount;
     }
 
     public static class Input
@@ -26,8 +22,6 @@ namespace UnityEngine
 
         /// <summary>True during the frame after the host pressed (button 0 only).</summary>
         public static bool GetMouseButtonDown(int button) => button == 0 && downThisFrame;
-
-        public static bool GetMouseButton(int button) => button == 0 && pressed;
 
         internal static void Reset()
         {
@@ -51,10 +45,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.Out.WriteLine(message);
-
-        public static void LogWarning(object message) => Console.Out.WriteLine("Warning: " + message);
-
-        public static void LogError(object message) => Console.Out.WriteLine("Error: " + message);
     }
 
     public enum RuntimePlatform
@@ -126,10 +116,8 @@ namespace UnityEngine
         public static void OpenURL(string url) => Debug.Log("OpenURL: " + url);
     }
 
-    public class YieldInstruction { }
-
     /// <summary>A running routine started by MonoBehaviour.StartCoroutine.</summary>
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal readonly List<System.Collections.IEnumerator> stack = new List<System.Collections.IEnumerator>(2);
@@ -139,21 +127,16 @@ namespace UnityEngine
         internal int lastFrame;
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
 
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    /// <summary>Resumes in the next frame in this stand-in.</summary>
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         public bool isDone { get; internal set; }
-
-        public float progress { get; internal set; }
     }
 
     public static class ScreenCapture

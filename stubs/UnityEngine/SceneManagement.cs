@@ -4,18 +4,6 @@ using UnityEngine;
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        internal Scene(string name, int buildIndex)
-        {
-            this.name = name;
-            this.buildIndex = buildIndex;
-        }
-
-        public string name { get; }
-        public int buildIndex { get; }
-    }
-
     public static class SceneManager
     {
         public static void LoadScene(string sceneName) => Engine.RequestScene(Engine.SceneIndexOf(sceneName), null);
@@ -31,7 +19,5 @@ namespace UnityEngine.SceneManagement
             Engine.RequestScene(sceneBuildIndex, operation);
             return operation;
         }
-
-        public static Scene GetActiveScene() => new Scene(Engine.SceneName, Engine.SceneIndex);
     }
 }

@@ -1,6 +1,6 @@
-// Stand-in engine (not Unity): PlayerPrefs (a JSON file PlayerPrefs.json in persistentDataPath) and
-// Resources.Load (tables read from Resources/<path>.json beside the build output; sprites, audio
-// clips and prefabs are blank placeholders made on request).
+// Stand-in engine (not Unity): PlayerPrefs (ints and strings in a JSON file PlayerPrefs.json in
+// persistentDataPath) and Resources.Load (tables read from Resources/<path>.json beside the build
+// output; sprites, audio clips and prefabs are blank placeholders made on request).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,7 +14,6 @@ namespace UnityEngine
         private sealed class Store
         {
             public Dictionary<string, int> Ints { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> Floats { get; set; } = new Dictionary<string, float>();
             public Dictionary<string, string> Strings { get; set; } = new Dictionary<string, string>();
         }
 
@@ -45,21 +44,12 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0) => Data.Ints.TryGetValue(key, out int v) ? v : defaultValue;
 
-        public static float GetFloat(string key, float defaultValue = 0f) => Data.Floats.TryGetValue(key, out float v) ? v : defaultValue;
-
         public static string GetString(string key, string defaultValue = "") => Data.Strings.TryGetValue(key, out string v) ? v : defaultValue;
 
         public static void SetInt(string key, int value)
         {
             Remove(key);
             Data.Ints[key] = value;
-            Save();
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Remove(key);
-            Data.Floats[key] = value;
             Save();
         }
 
@@ -70,18 +60,9 @@ namespace UnityEngine
             Save();
         }
 
-        public static bool HasKey(string key) => Data.Ints.ContainsKey(key) || Data.Floats.ContainsKey(key) || Data.Strings.ContainsKey(key);
-
         public static void DeleteKey(string key)
         {
             Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            store = new Store();
-            loadedFrom = Application.RawDataPath;
             Save();
         }
 
@@ -95,7 +76,6 @@ namespace UnityEngine
         {
             Store data = Data;
             data.Ints.Remove(key);
-            data.Floats.Remove(key);
             data.Strings.Remove(key);
         }
     }
@@ -105,27 +85,22 @@ namespace UnityEngine
         private static readonly Dictionary<(Type, string), Object> cache = new Dictionary<(Type, string), Object>();
         private static readonly Dictionary<string, Type> projectTypes = new Dictionary<string, Type>();
 
-        /// <summary>TextAsset from Resources/&lt;path&gt;.json (null when missing); Sprite, AudioClip and
-        /// Texture2D placeholders; GameObject: a prefab named after the path's last part holding component X
+        /// <summary>TextAsset from Resources/&lt;path&gt;.json (null when missing); Sprite and AudioClip
+        /// placeholders; GameObject: a prefab named after the path's last part holding component X
         /// when the game has a MonoBehaviour class named X. Same path, same object.</summary>
-        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
-
-        /// <summary>The TextAsset at the path, or null.</summary>
-        public static Object Load(string path) => Load(path, typeof(TextAsset));
-
-        private static Object Load(string path, Type type)
+        public static T Load<T>(string path) where T : Object
         {
-            if (cache.TryGetValue((type, path), out Object cached) && cached) return cached;
+            Type type = typeof(T);
+            if (cache.TryGetValue((type, path), out Object cached) && cached) return (T)cached;
             string last = path.Substring(path.LastIndexOf('/') + 1);
             Object made = null;
-            if (type == typeof(TextAsset) || type == typeof(Object))
+            if (type == typeof(TextAsset))
             {
                 string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
                 if (File.Exists(file)) made = new TextAsset(File.ReadAllText(file)) { name = last };
             }
             else if (type == typeof(Sprite)) made = Sprite.Placeholder(last);
             else if (type == typeof(AudioClip)) made = new AudioClip(last);
-            else if (type == typeof(Texture2D)) made = new Texture2D(256, 256) { name = last };
             else if (type == typeof(GameObject))
             {
                 var prefab = new GameObject(last, true, false);
@@ -134,7 +109,7 @@ namespace UnityEngine
                 made = prefab;
             }
             if (made != null) cache[(type, path)] = made;
-            return made;
+            return (T)made;
         }
 
         /// <summary>The game's (not this assembly's) MonoBehaviour class of that name, or null.</summary>
@@ -145,12 +120,9 @@ namespace UnityEngine
             foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
             {
                 if (assembly == stubs || assembly.IsDynamic) continue;
-                Type[] types;
-                try { types = assembly.GetTypes(); }
-                catch (ReflectionTypeLoadException e) { types = e.Types; }
-                foreach (Type t in types)
+                foreach (Type t in assembly.GetTypes())
                 {
-                    if (t != null && t.Name == className && !t.IsAbstract && !t.ContainsGenericParameters
+                    if (t.Name == className && !t.IsAbstract && !t.ContainsGenericParameters
                         && typeof(MonoBehaviour).IsAssignableFrom(t))
                     {
                         found = t;

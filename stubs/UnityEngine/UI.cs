@@ -18,20 +18,12 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite { get; set; }
-        public float fillAmount { get; set; } = 1f;
     }
 
     public class Slider : Behaviour
     {
-        private float minimum;
         private float maximum = 1f;
         private float current;
-
-        public float minValue
-        {
-            get => minimum;
-            set { minimum = value; this.value = current; }
-        }
 
         public float maxValue
         {
@@ -39,19 +31,17 @@ namespace UnityEngine.UI
             set { maximum = value; this.value = current; }
         }
 
-        /// <summary>Kept between minValue and maxValue, as Unity's slider does.</summary>
+        /// <summary>Kept between 0 and maxValue, as Unity's slider does.</summary>
         public float value
         {
             get => current;
-            set => current = value < minimum ? minimum : (value > maximum ? maximum : value);
+            set => current = value < 0f ? 0f : (value > maximum ? maximum : value);
         }
     }
 
     public struct SpriteState
     {
         public Sprite pressedSprite { get; set; }
-        public Sprite highlightedSprite { get; set; }
-        public Sprite disabledSprite { get; set; }
     }
 
     public class Button : Behaviour
@@ -63,6 +53,5 @@ namespace UnityEngine.UI
     public class Canvas : Behaviour
     {
         public bool overrideSorting { get; set; }
-        public int sortingOrder { get; set; }
     }
 }
