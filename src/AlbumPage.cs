@@ -90,8 +90,6 @@ public class AlbumPage : UIPage<AlbumPage>
         SingletonMono<GameUIButton>.Instance.HideLevelGroup();
         SingletonMono<GameUIButton>.Instance.ShowButtonOption();
 
-        // Cleared first, so opening twice without a close never lists an animal twice.
-        ClearAlbumData();
         SetAlbumData();
 
         GameObjectButtonShop.SetActive(false);

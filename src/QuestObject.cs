@@ -55,7 +55,7 @@ public class QuestObject
     /// </summary>
     public void SetNextQuest()
     {
-        List<int> listID = new List<int>(SingletonTable<QuestTable, QuestData>.Instance.ListID);
+        List<int> listID = SingletonTable<QuestTable, QuestData>.Instance.ListID;
         listID.Remove(ID);
 
         ID = listID[UnityEngine.Random.Range(0, listID.Count)];
