@@ -1,5 +1,5 @@
 // The host: starts the game on the stand-in engine and passes the player's commands in.
-// dotnet run --project example [-- --data DIR] [--editor]
+// dotnet run --project example [-- --data DIR] [--editor] [--test-mode]
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -11,13 +11,15 @@ public static class Program
 
     public static void Main(string[] args)
     {
+        bool testMode = false;
         for (int i = 0; i < args.Length; i++)
         {
             if (args[i] == "--data" && i + 1 < args.Length) Host.DataPath = args[++i];
             else if (args[i] == "--editor") Host.IsEditor = true;
+            else if (args[i] == "--test-mode") testMode = true;
         }
 
-        Scenes.Register();
+        Scenes.Register(testMode);
         Host.LoadScene(0);
 
         bool paused = false;
@@ -59,17 +61,24 @@ public static class Program
         Host.Quit();
     }
 
-    /// <summary>The scene's name, then each Text on an active object as `NAME: text`.</summary>
+    /// <summary>The scene's name, then each Text on screen as `NAME: text`.</summary>
     private static void PrintScreen()
     {
         Console.WriteLine(Host.ActiveSceneName);
         foreach (GameObject go in Host.AllObjects)
         {
-            if (!go.activeInHierarchy) continue;
+            if (!OnScreen(go)) continue;
             foreach (Text text in go.GetComponents<Text>())
             {
                 if (!string.IsNullOrEmpty(text.text)) Console.WriteLine(go.name + ": " + text.text);
             }
         }
+    }
+
+    /// <summary>Active and not parked 3000 up or right, as closed pages and popups are.</summary>
+    public static bool OnScreen(GameObject go)
+    {
+        Vector3 position = go.transform.position;
+        return go.activeInHierarchy && position.x < 3000f && position.y < 3000f;
     }
 }

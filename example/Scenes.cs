@@ -1,10 +1,12 @@
 // The build list of scenes. The Unity scene files are not written: each scene is one GameObject
 // per class, named after the class; the stand-in engine's inspector wiring fills their fields.
+using System.Reflection;
 using UnityEngine;
 
 public static class Scenes
 {
-    public static void Register()
+    /// <summary>testMode is TestMode's IsTestMode tick (the cheat buttons).</summary>
+    public static void Register(bool testMode = false)
     {
         Host.ClearScenes();
         Host.AddScene("Fake", () => Add<FakeSceneSystem>());
@@ -21,29 +23,30 @@ public static class Scenes
             Add<NotificationManager>();
             Add<AdsSystem>();
             Add<PurchaserManager>();
-            Add<TestMode>();
+            TestMode cheats = Add<TestMode>();
+            typeof(TestMode).GetField("IsTestMode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(cheats, testMode);
             Add<LineRendererFollowMouse>();
-            Add<QuestPage>();
-            Add<SelectAnimalPage>();
-            Add<ShopPage>();
-            Add<DailyPage>();
-            Add<OptionPage>();
-            Add<AlbumPage>();
-            Add<PopupPageAllIncome>();
-            Add<PopupPageBackEarn>();
-            Add<PopupPageBullhorn>();
-            Add<PopupPageCommon>();
-            Add<PopupPageDaimondAdd>();
-            Add<PopupPageGetSeedNow>();
-            Add<PopupPageMonkey>();
-            Add<PopupPageMonkeyAfter>();
-            Add<PopupPagePuzzle>();
-            Add<PopupPagePuzzleMulti>();
-            Add<PopupPageRate>();
-            Add<PopupPageSeed>();
+            Page<QuestPage>("RectTransformPage");
+            Page<SelectAnimalPage>("RectTransformPage");
+            Page<ShopPage>("RectTransformPage");
+            Page<DailyPage>("RectTransformPage");
+            Page<OptionPage>("RectTransformPage");
+            Page<AlbumPage>("RectTransformPage");
+            Page<PopupPageAllIncome>("RectTransformThisPage");
+            Page<PopupPageBackEarn>("RectTransformThisPage");
+            Page<PopupPageBullhorn>("RectTransformThisPage");
+            Page<PopupPageCommon>("RectTransformThisPage");
+            Page<PopupPageDaimondAdd>("RectTransformThisPage");
+            Page<PopupPageGetSeedNow>("RectTransformThisPage");
+            Page<PopupPageMonkey>("RectTransformThisPage");
+            Page<PopupPageMonkeyAfter>("RectTransformThisPage");
+            Page<PopupPagePuzzle>("RectTransformThisPage");
+            Page<PopupPagePuzzleMulti>("RectTransformThisPage");
+            Page<PopupPageRate>("RectTransformThisPage");
+            Page<PopupPageSeed>("RectTransformThisPage");
             Add<PopupPageSkipTime>();
-            Add<PopupPageWildRelease>();
-            Add<PopupPageWildReleaseBack>();
+            Page<PopupPageWildRelease>("RectTransformThisPage");
+            Page<PopupPageWildReleaseBack>("RectTransformThisPage");
 
             // Objects the scene holds hidden until the game shows them.
             Hidden("GameUIButton.GameObjectButtonCar");
@@ -53,6 +56,7 @@ public static class Scenes
             Hidden("GameUIButton.GameObjectMonkeyBlock");
             Hidden("GameUIButton.GameObjectBullhornBlock");
             Hidden("GameUIButton.GameObjectLogo");
+            for (int i = 1; i <= 4; i++) Hidden("TestMode.GameObjectMask" + i);
 
             // The tutorial's groups hold some of the main screen's buttons.
             Under("NoobSystem.GameObjectLeftButtonGroup", "GameUIButton.GameObjectButtonShowAddCount");
@@ -87,8 +91,16 @@ public static class Scenes
         new GameObject(name).SetActive(false);
     }
 
-    private static void Add<T>() where T : Component
+    /// <summary>A page or popup whose own object is its rect (field rectField): it holds the
+    /// page's texts and buttons, and starts parked 3000 up, as closed pages are.</summary>
+    private static void Page<T>(string rectField) where T : Component
     {
-        new GameObject(typeof(T).Name).AddComponent<T>();
+        ((RectTransform)Add<T>().transform).anchoredPosition = Vector2.up * 3000f;
+        Host.Link(typeof(T).Name + "." + rectField, typeof(T).Name);
+    }
+
+    private static T Add<T>() where T : Component
+    {
+        return new GameObject(typeof(T).Name).AddComponent<T>();
     }
 }

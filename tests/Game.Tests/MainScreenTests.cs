@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using BigNumber;
 using Heyzap;
 using UnityEngine;
@@ -375,14 +374,12 @@ public class MainScreenTests
         Assert.Equal(cheat, GameRun.Data.Seed.ToString());
     }
 
-    /// <summary>Opens the Game scene with TestMode's inspector flag set and its masks hidden, as the scene has them.</summary>
+    /// <summary>Opens the Game scene with TestMode's inspector flag set as the example's --test-mode does.</summary>
     private static GameRun OpenWithTestMode(bool on)
     {
-        var game = GameRun.Cleared().OpenGame(0f);
-        typeof(TestMode).GetField("IsTestMode", BindingFlags.NonPublic | BindingFlags.Instance)
-            .SetValue(Host.Find("TestMode").GetComponent<TestMode>(), on);
-        for (int i = 1; i <= 4; i++) Host.Find("TestMode.GameObjectMask" + i).SetActive(false);
-        return game.Run(0.5f);
+        GameRun game = GameRun.Cleared();
+        Scenes.Register(on);
+        return game.OpenGame(0.5f);
     }
 
     [Fact]

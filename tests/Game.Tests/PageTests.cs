@@ -8,9 +8,8 @@ using Xunit;
 /// <summary>Jobs 28-33: the shop's gem tab, daily award, options, album, quests, page switching.</summary>
 public class PageTests
 {
-    /// <summary>A page is on screen once it has slid to the centre (closed pages are parked 3000 up).</summary>
-    private static bool Shown(string page) =>
-        ((RectTransform)Host.Find(page + ".RectTransformPage").transform).anchoredPosition == Vector2.zero;
+    /// <summary>A page is on screen once its close button, held by the page, is (closed pages are parked 3000 up).</summary>
+    private static bool Shown(string page) => Program.OnScreen(Host.Find(page + ".GameObjectButtonClose"));
 
     private static bool Active(string name) => Host.Find(name).activeInHierarchy;
 
