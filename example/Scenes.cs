@@ -63,13 +63,16 @@ public static class Scenes
             Under("NoobSystem.GameObjectRightButtonGroup", "GameUIButton.GameObjectButtonShop");
             Under("NoobSystem.GameObjectMonkey", "GameUIButton.GameObjectButtonMonkey");
 
-            // Other scripts point at the main screen's own buttons.
+            // Other scripts point at the main screen's own buttons and its bullhorn countdown.
             Host.Link("NoobSystem.GameObjectButtonDaimond", "GameUIButton.GameObjectButtonDiamond");
             Host.Link("NoobSystem.GameObjectButtonSeed", "GameUIButton.GameObjectButtonSeed");
             Host.Link("NoobSystem.ButtonQuest", "GameUIButton.GameObjectButtonQuest");
             Host.Link("NoobSystem.ButtonDaily", "GameUIButton.GameObjectButtonDaily");
             Host.Link("NoobSystem.ImageBullhorn", "GameUIButton.GameObjectButtonBullhorn");
             Host.Link("NoobSystem.ImageMonkey", "GameUIButton.GameObjectButtonMonkey");
+            Host.Link("PopupPageBullhorn.TextBullhotnTime", "GameMainSystem.TextBullhornTime");
+            Host.Link("GameUIButton.GameObjectTextBullhornTime", "GameMainSystem.TextBullhornTime");
+            Host.Link("GameUIButton.GameObjectTextBullhronTime", "GameMainSystem.TextBullhornTime");
             foreach (string page in new[] { "QuestPage", "SelectAnimalPage", "DailyPage", "OptionPage", "AlbumPage",
                 "PopupPageBackEarn", "PopupPageBullhorn", "PopupPageCommon", "PopupPageMonkey", "PopupPageMonkeyAfter",
                 "PopupPageRate", "PopupPageSeed", "PopupPageWildRelease", "PopupPageWildReleaseBack" })
