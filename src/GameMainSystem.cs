@@ -374,10 +374,12 @@ public class GameMainSystem : SingletonMono<GameMainSystem>
 
     public void LevelUp ()
     {
-        // Subtracts the current requirement before Level raises the slider maximum.
-        EXP = EXP - (uint)SliderExp.maxValue;
+        // Takes the current requirement before Level raises the slider maximum, and subtracts it
+        // after, so a further level-up in the same gain is checked against the new requirement.
+        uint expNeed = (uint)SliderExp.maxValue;
 
         Level = Level + 1;
+        EXP = EXP - expNeed;
         Daimond = Daimond + 15;
         
         // Diamonds are awarded on every level-up; the sound and banner play only if the banner is

@@ -42,6 +42,8 @@ public class MusicManager : SingletonMono<MusicManager>
             return;
         }
 
+        BGMNameNow = bgm;
+
         if (bgm == BGMName.Celebrate)
         {
             BGM.volume = 0.9f;

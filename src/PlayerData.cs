@@ -188,12 +188,12 @@ public class PlayerDataSystem : Singleton<PlayerDataSystem>
         string sKey = "ChangeMe";
         string sIV = "ChangeIV";
 
-        DESCryptoServiceProvider DES = new DESCryptoServiceProvider();
+        using DESCryptoServiceProvider DES = new DESCryptoServiceProvider();
         DES.Key = ASCIIEncoding.ASCII.GetBytes(sKey);
         DES.IV = ASCIIEncoding.ASCII.GetBytes(sIV);
         byte[] sourceByteArray = ASCIIEncoding.ASCII.GetBytes(source);
 
-        ICryptoTransform ct = DES.CreateEncryptor();
+        using ICryptoTransform ct = DES.CreateEncryptor();
         byte[] byt = ct.TransformFinalBlock(sourceByteArray, 0, sourceByteArray.Length);
 
         return BitConverter.ToString(byt).Replace("-", string.Empty);
@@ -204,7 +204,7 @@ public class PlayerDataSystem : Singleton<PlayerDataSystem>
         string sKey = "ChangeMe";
         string sIV = "ChangeIV";
 
-        DESCryptoServiceProvider DES = new DESCryptoServiceProvider();
+        using DESCryptoServiceProvider DES = new DESCryptoServiceProvider();
         DES.Key = ASCIIEncoding.ASCII.GetBytes(sKey);
         DES.IV = ASCIIEncoding.ASCII.GetBytes(sIV);
         byte[] encryptByteArray = new byte[encrypt.Length / 2];
@@ -214,7 +214,7 @@ public class PlayerDataSystem : Singleton<PlayerDataSystem>
             encryptByteArray[i] = byte.Parse(encrypt[index].ToString() + encrypt[(index + 1)].ToString(), System.Globalization.NumberStyles.HexNumber);
             index = index + 2;
         }
-        ICryptoTransform ct = DES.CreateDecryptor();
+        using ICryptoTransform ct = DES.CreateDecryptor();
         byte[] byt = ct.TransformFinalBlock(encryptByteArray, 0, encryptByteArray.Length);
 
         return ASCIIEncoding.ASCII.GetString(byt);

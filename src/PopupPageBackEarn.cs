@@ -111,7 +111,8 @@ public class PopupPageBackEarn : SingletonMono<PopupPageBackEarn>
     private IEnumerator CheckAds()
     {
         // Polls once per frame until an ad is available and stops quietly if the page was closed
-        // first, so HaveDouble never changes a hidden page.
+        // first, so HaveDouble never changes a hidden page. The ad version is offered only where
+        // ClickYes plays the ad: 4 hours or more since CloseTime.
         while (!SingletonMono<AdsSystem>.Instance.IsAvailable())
         {
             if (!IsOpen)
@@ -121,7 +122,10 @@ public class PopupPageBackEarn : SingletonMono<PopupPageBackEarn>
             yield return null;
         }
 
-        HaveDouble();
+        if ((new TimeSpan(UnbiasedTime.Instance.Now().Ticks - Singleton<PlayerDataSystem>.Instance.CloseTime.Ticks)).TotalHours >= 4)
+        {
+            HaveDouble();
+        }
     }
 
     /// <summary>

@@ -112,14 +112,14 @@ public class PopupPageCommon : SingletonMono<PopupPageCommon>
     {
         SingletonMono<MusicManager>.Instance.PlaySound(SoundName.Button);
 
-        // The callback runs before the page closes, so a callback that reopens this page has its
-        // new content hidden straight away by ClosePage.
+        // The page closes before the callback runs, so a callback may reopen this page with a
+        // follow-up message.
+        ClosePage();
+
         if (null != PopupAfterClickCommonEvent)
         {
             PopupAfterClickCommonEvent();
         }
-
-        ClosePage();
     }
 
     /// <summary>

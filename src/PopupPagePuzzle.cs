@@ -51,6 +51,10 @@ public class PopupPagePuzzle : SingletonMono<PopupPagePuzzle>
 	private int				AnimalID, Rank, Part;
 	private bool			IsRepeat = false;
 	private GameObject		ClonePuzzleElement2;
+	/// <summary>
+	/// The piece cut made by MathPuzzle, destroyed with its texture when the next one is made.
+	/// </summary>
+	private Sprite			SpritePuzzleCut;
 
 	private void Start()
 	{
@@ -219,6 +223,11 @@ public class PopupPagePuzzle : SingletonMono<PopupPagePuzzle>
 	/// </summary>
 	private void MathPuzzle()
 	{
+		if (SpritePuzzleCut != null)
+		{
+			Destroy(SpritePuzzleCut.texture);
+			Destroy(SpritePuzzleCut);
+		}
 		Sprite sprite = AssetBundleManager.Icon(AnimalTable.Instance.IconName(AnimalID));
 		// Rank 0 would make the division below throw.
 		int countDelta = (Rank == 1) ? 2 : Rank;
@@ -252,7 +261,7 @@ public class PopupPagePuzzle : SingletonMono<PopupPagePuzzle>
 		colors = RemoveClear(colors, Rank);
 		t.SetPixels(colors);
 		t.Apply();
-		ImageAwardPuzzle.sprite = Sprite.Create(t, new Rect(0f, 0f, widthDelta, heightDelta), Vector2.zero);
+		ImageAwardPuzzle.sprite = SpritePuzzleCut = Sprite.Create(t, new Rect(0f, 0f, widthDelta, heightDelta), Vector2.zero);
 	}
 //------------------------------------------------------------------
 	/// <summary>

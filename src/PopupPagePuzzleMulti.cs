@@ -55,6 +55,10 @@ public class PopupPagePuzzleMulti : SingletonMono<PopupPagePuzzleMulti>
 	private int[]			AnimalID = new int[3], Rank = new int[3], Part = new int[3];
 	private bool[]			IsRepeat = new bool[3];
 	private GameObject		ClonePuzzleElement2;
+	/// <summary>
+	/// The piece cut made by MathPuzzle, destroyed with its texture when the next one is made.
+	/// </summary>
+	private Sprite			SpritePuzzleCut;
 
 	private void Start()
 	{
@@ -230,6 +234,11 @@ public class PopupPagePuzzleMulti : SingletonMono<PopupPagePuzzleMulti>
 	/// </summary>
 	private void MathPuzzle()
 	{
+		if (SpritePuzzleCut != null)
+		{
+			Destroy(SpritePuzzleCut.texture);
+			Destroy(SpritePuzzleCut);
+		}
 		Sprite sprite = AssetBundleManager.Icon(AnimalTable.Instance.IconName(AnimalID[RunNow]));
 		int countDelta = (Rank[RunNow] == 1) ? 2 : Rank[RunNow];
 
@@ -259,7 +268,7 @@ public class PopupPagePuzzleMulti : SingletonMono<PopupPagePuzzleMulti>
 		colors = RemoveClear(colors, Rank[RunNow]);
 		t.SetPixels(colors);
 		t.Apply();
-		ImageAwardPuzzle.sprite = Sprite.Create(t, new Rect(0f, 0f, widthDelta, heightDelta), Vector2.zero);
+		ImageAwardPuzzle.sprite = SpritePuzzleCut = Sprite.Create(t, new Rect(0f, 0f, widthDelta, heightDelta), Vector2.zero);
 	}
 //------------------------------------------------------------------
 	/// <summary>

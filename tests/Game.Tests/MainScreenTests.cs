@@ -13,7 +13,7 @@ using Xunit;
 public class MainScreenTests
 {
     [Fact]
-    public void LevelUp_GivesDiamondsAndBanner_ThirdLevelAsksToRate()
+    public void LevelUp_GivesDiamondsAndBanner_ThirdLevelAsksToRate_AGainOverTwoLevelsPaysEachRequirement()
     {
         var game = GameRun.Cleared(d => { d.Level = 2; d.Exp = 55; d.Money = 1000; d.AnimalObject[0] = new AnimalObject(1000001); }).OpenGame();
         game.Tap("GameUIButton.GameObjectButtonShowAddCount").Tap("ZooGroup.GameObjectAddButtons[0]");
@@ -28,6 +28,10 @@ public class MainScreenTests
         Assert.Contains("OpenURL: market://details?id=" + Application.identifier, log);
         Assert.True(PlayerPrefsManager.IsRate);
         Assert.False(PopupPageRate.Instance.IsOpen);
+
+        GameRun.Cleared(d => { d.Level = 1; d.Exp = 200; }).OpenGame();
+        Assert.Equal("4", GameRun.Text("GameMainSystem.TextLevel"));
+        Assert.Equal(200u - 50 - 56 - 63, GameRun.Data.Exp);
     }
 
     [Fact]
@@ -88,6 +92,7 @@ public class MainScreenTests
         var game = GameRun.Cleared(d => { d.AnimalObject[0] = new AnimalObject(1000001); d.CloseTime = d.CloudEndTime = DateTime.Now.AddHours(-5); }).OpenGame();
         Assert.True(PopupPageBackEarn.Instance.IsOpen);
         Assert.Equal("18.0K", GameRun.Text("PopupPageBackEarn.TextContentEarn"));
+        Assert.Equal("Double", GameRun.Text("PopupPageBackEarn.TextButtonYes"));
 
         game.Tap("PopupPageBackEarn.GameObjectButtonYes");
         Assert.Equal("36.0K", GameRun.Text("PopupPageBackEarn.TextContentEarn"));
@@ -97,13 +102,14 @@ public class MainScreenTests
     }
 
     [Fact]
-    public void AwayRules_Before30MinOrStep16OrWithNothingWaitingNoPopup_Under4hYesCloses_EditorDoubles_AdFailureWarns()
+    public void AwayRules_Before30MinOrStep16OrWithNothingWaitingNoPopup_Under4hNoAdOfferAndYesCloses_EditorDoubles_AdFailureWarns()
     {
         Assert.False(AwayPopup(NoobStepName.Clear, -0.4, true));
         Assert.False(AwayPopup(NoobStepName.Collect_100K_Money, -5, true));
         Assert.False(AwayPopup(NoobStepName.Clear, -5, false));
 
         Assert.True(AwayPopup(NoobStepName.Clear, -1, true));
+        Assert.Equal("Collect", GameRun.Text("PopupPageBackEarn.TextButtonYes"));
         Host.Tap("PopupPageBackEarn.GameObjectButtonYes");
         Assert.False(PopupPageBackEarn.Instance.IsOpen);
         Assert.InRange(int.Parse(GameRun.Data.AnimalObject[0].SaveEarn), 3600, 3610);
