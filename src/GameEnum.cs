@@ -1,7 +1,6 @@
 /// <summary>
-/// Tutorial steps, numbered from 1 in the order NoobSystem walks them. GameUIButton's `>= 17`,
-/// `>= 18`, `<= 15` and `<= 12` tests rely on these values. The later names are other names for
-/// the same steps.
+/// Tutorial steps, numbered from 1 in the order NoobSystem walks them; the save keeps the number.
+/// The later names are other names for the same steps.
 /// </summary>
 public enum NoobStepName
 {

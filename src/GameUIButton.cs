@@ -325,14 +325,14 @@ public class GameUIButton : SingletonMono<GameUIButton>
 
         // The car button is only handled once the step reaches 17 and place 6 is open, matching
         // the show rule in CloseAddCount.
-        if ((int)Singleton<PlayerDataSystem>.Instance.NoobStep >= 17 && Singleton<PlayerDataSystem>.Instance.IsOpen6Place)
+        if (Singleton<PlayerDataSystem>.Instance.NoobStep >= NoobStepName.Do_Wild_Release && Singleton<PlayerDataSystem>.Instance.IsOpen6Place)
         {
             GameObjectButtonCar.SetActive(false);
         }
 
         // Daily and quest buttons exist only from step 18, the same threshold ShowQuestPage and
         // ShowDailyPage check.
-        if ((int)Singleton<PlayerDataSystem>.Instance.NoobStep >= 18)
+        if (Singleton<PlayerDataSystem>.Instance.NoobStep >= NoobStepName.Clear)
         {
             GameObjectButtonDaily.SetActive(false);
             GameObjectButtonQuest.SetActive(false);
@@ -372,19 +372,19 @@ public class GameUIButton : SingletonMono<GameUIButton>
             NoobSystem.Instance.CheckClosePage();
         }
 
-        if ((int)Singleton<PlayerDataSystem>.Instance.NoobStep >= 17 && Singleton<PlayerDataSystem>.Instance.IsOpen6Place)
+        if (Singleton<PlayerDataSystem>.Instance.NoobStep >= NoobStepName.Do_Wild_Release && Singleton<PlayerDataSystem>.Instance.IsOpen6Place)
         {
             GameObjectButtonCar.SetActive(true);
         }
 
-        if ((int)Singleton<PlayerDataSystem>.Instance.NoobStep >= 18)
+        if (Singleton<PlayerDataSystem>.Instance.NoobStep >= NoobStepName.Clear)
         {
             GameObjectButtonDaily.SetActive(true);
             GameObjectButtonQuest.SetActive(true);
         }
 
         //檢查可以領獎和可以完成任務的按鈕
-        if ((int)Singleton<PlayerDataSystem>.Instance.NoobStep >= 18)
+        if (Singleton<PlayerDataSystem>.Instance.NoobStep >= NoobStepName.Clear)
         {
             UIPage<DailyPage>.Instance.CheckCanGet();
             UIPage<QuestPage>.Instance.CheckHaveNewQuest();
@@ -522,7 +522,7 @@ public class GameUIButton : SingletonMono<GameUIButton>
     /// </summary>
     private void ShowQuestPage(GameObject gameObjectClick)
     {
-        if((int)Singleton<PlayerDataSystem>.Instance.NoobStep < 18)
+        if(Singleton<PlayerDataSystem>.Instance.NoobStep < NoobStepName.Clear)
         {
             return;
         }
@@ -545,7 +545,7 @@ public class GameUIButton : SingletonMono<GameUIButton>
     /// </summary>
     private void ShowDailyPage(GameObject gameObjectClick)
     {
-        if ((int)Singleton<PlayerDataSystem>.Instance.NoobStep < 18)
+        if (Singleton<PlayerDataSystem>.Instance.NoobStep < NoobStepName.Clear)
         {
             return;
         }
@@ -805,7 +805,7 @@ public class GameUIButton : SingletonMono<GameUIButton>
         }
 
         // Tutorial steps up to 15 and the editor get the monkey event without an ad.
-        if (Application.isEditor || (int)Singleton<PlayerDataSystem>.Instance.NoobStep <= 15)
+        if (Application.isEditor || Singleton<PlayerDataSystem>.Instance.NoobStep <= NoobStepName.Finish_Monkey)
         {
             PopupPageMonkey.Instance.OpenPage(new PopupAfterClickMonkey((bool isClickYes) =>
                 {
@@ -943,7 +943,7 @@ public class GameUIButton : SingletonMono<GameUIButton>
         }
 
         // Tutorial steps up to 12 and the editor get the broadcast without an ad.
-        if (Application.isEditor || (int)Singleton<PlayerDataSystem>.Instance.NoobStep <= 12)
+        if (Application.isEditor || Singleton<PlayerDataSystem>.Instance.NoobStep <= NoobStepName.Finish_Bullhorn)
         {
             PopupPageBullhorn.Instance.OpenPage(new PopupAfterClickBullhorn((bool isClickYes) =>
                 {

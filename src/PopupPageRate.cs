@@ -38,7 +38,7 @@ public class PopupPageRate : SingletonMono<PopupPageRate>
 		GameUIButton.Instance.HideLeftGroup();
 		// The tutorial canvas is switched only before tutorial step 18, and ClosePage switches it
 		// back under the same test.
-		if ((int)Singleton<PlayerDataSystem>.Instance.NoobStep < 18)
+		if (Singleton<PlayerDataSystem>.Instance.NoobStep < NoobStepName.Finish_Living_First_Window)
 		{
 			NoobSystem.Instance.SwitchCanvas(true);
 		}
@@ -83,7 +83,7 @@ public class PopupPageRate : SingletonMono<PopupPageRate>
 		ImageFade.gameObject.SetActive(false);
 		ImageFade.color = Color.clear;
 		RectTransformThisPage.DOAnchorPos(Vector2.up * 3000f, 0.25f);
-		if ((int)Singleton<PlayerDataSystem>.Instance.NoobStep < 18)
+		if (Singleton<PlayerDataSystem>.Instance.NoobStep < NoobStepName.Finish_Living_First_Window)
 		{
 			NoobSystem.Instance.SwitchCanvas(false);
 		}

@@ -50,7 +50,7 @@ public class PopupPageSeed : SingletonMono<PopupPageSeed>
 		// Total is Seed times the percent, shown with a "%" suffix.
 		BigNumber.StdBigNumber mySeed = Singleton<PlayerDataSystem>.Instance.Seed * (BigNumber.StdBigNumber)per;
 		TextTotal.text = GameStringSystem.BigNameberString(mySeed) + "%";
-		if ((int)Singleton<PlayerDataSystem>.Instance.NoobStep < 18)
+		if (Singleton<PlayerDataSystem>.Instance.NoobStep < NoobStepName.Finish_Living_First_Window)
 		{
 			NoobSystem.Instance.SwitchCanvas(true);
 		}
@@ -72,7 +72,7 @@ public class PopupPageSeed : SingletonMono<PopupPageSeed>
 		RectTransformThisPage.DOAnchorPos(Vector2.up * 3000f, 0.25f);
 		GameObjectButtonShop.SetActive(true);
 		GameUIButton.Instance.ShowLeftGroup();
-		if ((int)PlayerDataSystem.Instance.NoobStep < 18)
+		if (PlayerDataSystem.Instance.NoobStep < NoobStepName.Finish_Living_First_Window)
 		{
 			NoobSystem.Instance.SwitchCanvas(false);
 		}
