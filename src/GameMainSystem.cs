@@ -343,7 +343,7 @@ public class GameMainSystem : SingletonMono<GameMainSystem>
 
         // One seed per 300,000,000 of total award money, e.g. 900,000,000 gives 3. A quotient of
         // zero is raised to 1.
-        StdBigNumber seedAward = Singleton<PlayerDataSystem>.Instance.TotalAwardMoney / (StdBigNumber)300000000;
+        StdBigNumber seedAward = Singleton<PlayerDataSystem>.Instance.TotalAwardMoney / 300000000;
         if (seedAward == 0)
         {
             seedAward = 1;

@@ -321,7 +321,7 @@ public class NoobSystem : SingletonMono<NoobSystem> {
 
         // The int target is converted to StdBigNumber for the comparison. A target of 1000
         // advances as soon as Money reaches 1000.
-        if (Singleton<PlayerDataSystem>.Instance.Money >= (BigNumber.StdBigNumber)target) {
+        if (Singleton<PlayerDataSystem>.Instance.Money >= target) {
 
             Singleton<PlayerDataSystem>.Instance.NoobStep++;
 
@@ -462,7 +462,7 @@ public class NoobSystem : SingletonMono<NoobSystem> {
 
         // The pointer appears only when Money is at least 60 and no page or popup covers the
         // button. Otherwise it stays as it was.
-        if(Singleton<PlayerDataSystem>.Instance.Money >= (BigNumber.StdBigNumber)60 && !SingletonMono<UIPageManager>.Instance.HavePageOpen() && !SingletonMono<UIPageManager>.Instance.HavePopupOpen()) {
+        if(Singleton<PlayerDataSystem>.Instance.Money >= 60 && !SingletonMono<UIPageManager>.Instance.HavePageOpen() && !SingletonMono<UIPageManager>.Instance.HavePopupOpen()) {
 
             SetTipsHandPos(new Vector2(360, -300));
             SetTipsMask(new Vector2(220, -220));
@@ -567,7 +567,7 @@ public class NoobSystem : SingletonMono<NoobSystem> {
 
             case NoobStepName.Collect_20_Moeny:
 
-                SingletonMono<GameMainSystem>.Instance.Money += (BigNumber.StdBigNumber)10;
+                SingletonMono<GameMainSystem>.Instance.Money += 10;
 
                 TextAddMoney.text = "+" + GameStringSystem.BigNameberString(new BigNumber.StdBigNumber(10));
                 RectTransformImageMoney.DOAnchorPos(new Vector2(-90, -110), 0.5f);
@@ -576,7 +576,7 @@ public class NoobSystem : SingletonMono<NoobSystem> {
 
             case NoobStepName.Collect_1K_Money:
 
-                SingletonMono<GameMainSystem>.Instance.Money += (BigNumber.StdBigNumber)500;
+                SingletonMono<GameMainSystem>.Instance.Money += 500;
 
                 TextAddMoney.text =  "+" + GameStringSystem.BigNameberString(new BigNumber.StdBigNumber(500));
                 RectTransformImageMoney.DOAnchorPos(new Vector2(-90, -110), 0.5f);
@@ -585,7 +585,7 @@ public class NoobSystem : SingletonMono<NoobSystem> {
 
             case NoobStepName.Collect_100K_Money:
 
-                SingletonMono<GameMainSystem>.Instance.Money += (BigNumber.StdBigNumber)50000;
+                SingletonMono<GameMainSystem>.Instance.Money += 50000;
 
                 TextAddMoney.text = "+" + GameStringSystem.BigNameberString(new BigNumber.StdBigNumber(50000));
                 RectTransformImageMoney.DOAnchorPos(new Vector2(-90, -110), 0.5f);
@@ -594,7 +594,7 @@ public class NoobSystem : SingletonMono<NoobSystem> {
 
             case NoobStepName.Collect_21M_Money:
 
-                SingletonMono<GameMainSystem>.Instance.Money += (BigNumber.StdBigNumber)10000000;
+                SingletonMono<GameMainSystem>.Instance.Money += 10000000;
 
                 TextAddMoney.text =  "+" + GameStringSystem.BigNameberString(new BigNumber.StdBigNumber(10000000));
                 RectTransformImageMoney.DOAnchorPos(new Vector2(-90, -110), 0.5f);

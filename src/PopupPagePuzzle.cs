@@ -122,7 +122,7 @@ public class PopupPagePuzzle : SingletonMono<PopupPagePuzzle>
 //------------------------------------------------------------------
 	private PuzzleElement ClonePuzzleElement()
 	{
-		GameObject prefabPuzzleElement = Instantiate(PrefabPuzzleElement) as GameObject;
+		GameObject prefabPuzzleElement = Instantiate(PrefabPuzzleElement);
 		prefabPuzzleElement.transform.SetParent(RectTransformThisPage, false);
 		return prefabPuzzleElement.GetComponent<PuzzleElement>();
 	}

@@ -141,7 +141,7 @@ public class PopupPagePuzzleMulti : SingletonMono<PopupPagePuzzleMulti>
 //------------------------------------------------------------------
 	private PuzzleElement ClonePuzzleElement()
 	{
-		GameObject prefabPuzzleElement = Instantiate(PrefabPuzzleElement) as GameObject;
+		GameObject prefabPuzzleElement = Instantiate(PrefabPuzzleElement);
 		prefabPuzzleElement.transform.SetParent(RectTransformThisPage, false);
 		return prefabPuzzleElement.GetComponent<PuzzleElement>();
 	}

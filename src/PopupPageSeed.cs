@@ -48,7 +48,7 @@ public class PopupPageSeed : SingletonMono<PopupPageSeed>
 		TextPer.text = per + "%";
 
 		// Total is Seed times the percent, shown with a "%" suffix.
-		BigNumber.StdBigNumber mySeed = Singleton<PlayerDataSystem>.Instance.Seed * (BigNumber.StdBigNumber)per;
+		BigNumber.StdBigNumber mySeed = Singleton<PlayerDataSystem>.Instance.Seed * per;
 		TextTotal.text = GameStringSystem.BigNameberString(mySeed) + "%";
 		if (Singleton<PlayerDataSystem>.Instance.NoobStep < NoobStepName.Finish_Living_First_Window)
 		{

@@ -423,7 +423,7 @@ namespace UnityEngine
             for (int i = 0; i < Coroutines.Count; i++)
             {
                 Coroutine co = Coroutines[i];
-                if (co.done || co.waitFor != (object)finished) continue;
+                if (co.done || co.waitFor != finished) continue;
                 co.waitFor = null;
                 co.lastFrame = FrameCount;
                 Run(co);
