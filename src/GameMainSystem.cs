@@ -79,7 +79,7 @@ public class GameMainSystem : SingletonMono<GameMainSystem>
         set
         {
             this.money = value;
-            TextMoney.text = GameStringSystem.BigNameberString(this.money);
+            TextMoney.text = GameStringSystem.BigNumberString(this.money);
             Singleton<PlayerDataSystem>.Instance.Money = this.money;
         }
     }
@@ -97,7 +97,7 @@ public class GameMainSystem : SingletonMono<GameMainSystem>
         set
         {
             this.daimond = value;
-            TextDaimond.text = GameStringSystem.BigNameberString(this.daimond);
+            TextDaimond.text = GameStringSystem.BigNumberString(this.daimond);
             Singleton<PlayerDataSystem>.Instance.Daimond = this.daimond;
         }
     }
@@ -114,7 +114,7 @@ public class GameMainSystem : SingletonMono<GameMainSystem>
         set
         {
             this.seed = value;
-            TextSeed.text = GameStringSystem.BigNameberString(this.seed);
+            TextSeed.text = GameStringSystem.BigNumberString(this.seed);
             Singleton<PlayerDataSystem>.Instance.Seed = this.seed;
         }
     }
@@ -194,7 +194,7 @@ public class GameMainSystem : SingletonMono<GameMainSystem>
         }
 
         // Resets the daily reward once a noon has passed since the last close.
-        if (LoginTommorow() && 
+        if (LoginTomorrow() && 
             Singleton<PlayerDataSystem>.Instance.NoobStep >= NoobStep.Step18_1_Open)
         {
             Singleton<PlayerDataSystem>.Instance.IsTodayGet = false;
@@ -305,7 +305,7 @@ public class GameMainSystem : SingletonMono<GameMainSystem>
     /// True once the first 12:00 after CloseTime has passed. Closing at 10:00 sets the boundary at
     /// noon the same day; closing at 12:00 or 15:00 sets it at noon the next day.
     /// </summary>
-    public bool LoginTommorow ()
+    public bool LoginTomorrow ()
     {
         DateTime now = UnbiasedTime.Instance.Now();
         DateTime from = Singleton<PlayerDataSystem>.Instance.CloseTime;
@@ -445,7 +445,7 @@ public class GameMainSystem : SingletonMono<GameMainSystem>
         }
         else
         {
-            if (LoginTommorow() && Singleton<PlayerDataSystem>.Instance.NoobStep >= NoobStep.Step18_1_Open)
+            if (LoginTomorrow() && Singleton<PlayerDataSystem>.Instance.NoobStep >= NoobStep.Step18_1_Open)
             {
                 Singleton<PlayerDataSystem>.Instance.IsTodayGet = false;
             }

@@ -8,7 +8,7 @@ public class GameStringSystem  {
     /// 12345 gives "12.3K", 123456 gives "123K". Values of three digits or fewer are returned
     /// unchanged.
     /// </summary>
-    public static string BigNameberString(StdBigNumber stdBigNumber)
+    public static string BigNumberString(StdBigNumber stdBigNumber)
     {        
         string str = stdBigNumber.ToString();
 

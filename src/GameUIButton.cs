@@ -143,7 +143,7 @@ public class GameUIButton : SingletonMono<GameUIButton>
         //按鈕 - 播放猴子事件
         EventTriggerListener.Get(GameObjectButtonMonkey).onClick += DoMonkeyAds;
         //按鈕 - 播放廣播事件
-        EventTriggerListener.Get(GameObjectButtonBullhorn).onClick += DoBullhronAds;
+        EventTriggerListener.Get(GameObjectButtonBullhorn).onClick += DoBullhornAds;
         //按鈕 - 分享
         EventTriggerListener.Get(GameObjectButtonShare).onClick += Share;
     }
@@ -411,7 +411,7 @@ public class GameUIButton : SingletonMono<GameUIButton>
     /// <summary>
     /// 前往可購買方案的頁面
     /// </summary>
-    private void OpenDiamondBuy(GameObject gameObjectClic)
+    private void OpenDiamondBuy(GameObject gameObjectClick)
     {
         if (IsShowAddCount)
         {
@@ -451,7 +451,7 @@ public class GameUIButton : SingletonMono<GameUIButton>
     /// <summary>
     /// 開啟飼料購買頁面
     /// </summary>
-    private void OpenSeedBuy(GameObject gameObjectClic)
+    private void OpenSeedBuy(GameObject gameObjectClick)
     {
         if (IsShowAddCount)
         {
@@ -921,7 +921,7 @@ public class GameUIButton : SingletonMono<GameUIButton>
         }
     }
 
-    private void DoBullhronAds(GameObject gameObjectClick)
+    private void DoBullhornAds(GameObject gameObjectClick)
     {
         if (IsShowAddCount)
         {
@@ -959,14 +959,14 @@ public class GameUIButton : SingletonMono<GameUIButton>
                 {
                     if (isClickYes)
                     {
-                        AdsSystem.Instance.ShowAds(BullhronAdDisplayListener());
+                        AdsSystem.Instance.ShowAds(BullhornAdDisplayListener());
                     }
                 }));
         }
 
     }
 
-    private HZIncentivizedAd.AdDisplayListener BullhronAdDisplayListener()
+    private HZIncentivizedAd.AdDisplayListener BullhornAdDisplayListener()
     {
         return delegate (string adState, string adTag)
         {

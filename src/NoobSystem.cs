@@ -569,7 +569,7 @@ public class NoobSystem : SingletonMono<NoobSystem> {
 
                 SingletonMono<GameMainSystem>.Instance.Money += 10;
 
-                TextAddMoney.text = "+" + GameStringSystem.BigNameberString(new BigNumber.StdBigNumber(10));
+                TextAddMoney.text = "+" + GameStringSystem.BigNumberString(new BigNumber.StdBigNumber(10));
                 RectTransformImageMoney.DOAnchorPos(new Vector2(-90, -110), 0.5f);
 
                 break;
@@ -578,7 +578,7 @@ public class NoobSystem : SingletonMono<NoobSystem> {
 
                 SingletonMono<GameMainSystem>.Instance.Money += 500;
 
-                TextAddMoney.text =  "+" + GameStringSystem.BigNameberString(new BigNumber.StdBigNumber(500));
+                TextAddMoney.text =  "+" + GameStringSystem.BigNumberString(new BigNumber.StdBigNumber(500));
                 RectTransformImageMoney.DOAnchorPos(new Vector2(-90, -110), 0.5f);
 
                 break;
@@ -587,7 +587,7 @@ public class NoobSystem : SingletonMono<NoobSystem> {
 
                 SingletonMono<GameMainSystem>.Instance.Money += 50000;
 
-                TextAddMoney.text = "+" + GameStringSystem.BigNameberString(new BigNumber.StdBigNumber(50000));
+                TextAddMoney.text = "+" + GameStringSystem.BigNumberString(new BigNumber.StdBigNumber(50000));
                 RectTransformImageMoney.DOAnchorPos(new Vector2(-90, -110), 0.5f);
 
                 break;
@@ -596,7 +596,7 @@ public class NoobSystem : SingletonMono<NoobSystem> {
 
                 SingletonMono<GameMainSystem>.Instance.Money += 10000000;
 
-                TextAddMoney.text =  "+" + GameStringSystem.BigNameberString(new BigNumber.StdBigNumber(10000000));
+                TextAddMoney.text =  "+" + GameStringSystem.BigNumberString(new BigNumber.StdBigNumber(10000000));
                 RectTransformImageMoney.DOAnchorPos(new Vector2(-90, -110), 0.5f);
 
                 break;

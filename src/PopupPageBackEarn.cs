@@ -86,7 +86,7 @@ public class PopupPageBackEarn : SingletonMono<PopupPageBackEarn>
         // becomes available.
         NoDouble();
 
-        TextContentEarn.text = GameStringSystem.BigNameberString(BackEarnMoney);
+        TextContentEarn.text = GameStringSystem.BigNumberString(BackEarnMoney);
 
         GameObjectButtonShop.SetActive(false);
         SingletonMono<GameUIButton>.Instance.HideLeftGroup();
@@ -275,7 +275,7 @@ public class PopupPageBackEarn : SingletonMono<PopupPageBackEarn>
         // The stored earnings are multiplied by 2, and the shown amount is recomputed from
         // BackEarnMoney instead of reading it back.
         SingletonMono<ZooGroup>.Instance.AnimalSaveEarnMoreTimes(2);
-        TextContentEarn.text = GameStringSystem.BigNameberString(BackEarnMoney * 2);
+        TextContentEarn.text = GameStringSystem.BigNumberString(BackEarnMoney * 2);
 
         TextButtonYes.text = SingletonTable<LocalizationTable, LocalizationData>.Instance.LocalizationText(1000011);
         ImageButtonYes.sprite = SpritesButtonState[0];

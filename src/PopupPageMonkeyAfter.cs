@@ -52,7 +52,7 @@ public class PopupPageMonkeyAfter : SingletonMono<PopupPageMonkeyAfter>
 
         // The amount is read from saved prefs each time the page opens, not passed in by the
         // caller.
-        TextContent.text = GameStringSystem.BigNameberString(PlayerPrefsManager.DoubleSpeedEarn);
+        TextContent.text = GameStringSystem.BigNumberString(PlayerPrefsManager.DoubleSpeedEarn);
 
         // Like PopupPageCommon, the shop button and left group are only changed when no other page
         // is open, so stacking on another page leaves them alone.

@@ -49,7 +49,7 @@ public class PopupPageSeed : SingletonMono<PopupPageSeed>
 
 		// Total is Seed times the percent, shown with a "%" suffix.
 		BigNumber.StdBigNumber mySeed = Singleton<PlayerDataSystem>.Instance.Seed * per;
-		TextTotal.text = GameStringSystem.BigNameberString(mySeed) + "%";
+		TextTotal.text = GameStringSystem.BigNumberString(mySeed) + "%";
 		if (Singleton<PlayerDataSystem>.Instance.NoobStep < NoobStepName.Finish_Living_First_Window)
 		{
 			NoobSystem.Instance.SwitchCanvas(true);

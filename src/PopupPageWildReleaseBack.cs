@@ -51,7 +51,7 @@ public class PopupPageWildReleaseBack : SingletonMono<PopupPageWildReleaseBack>
     /// </summary>
     public void OpenPage()
     {
-        TextSeed.text = GameStringSystem.BigNameberString(PlayerPrefsManager.SeedBack);
+        TextSeed.text = GameStringSystem.BigNumberString(PlayerPrefsManager.SeedBack);
 
         GameObjectButtonShop.SetActive(false);
         SingletonMono<GameUIButton>.Instance.HideLeftGroup();

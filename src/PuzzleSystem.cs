@@ -35,7 +35,7 @@ public class PuzzleSystem
     /// 每階都可出現，且每個puzzle不可重複
     /// </summary>
     /// <returns></returns>
-    public static string PuzzleLotteryNoReapeatReturn()
+    public static string PuzzleLotteryNoRepeatReturn()
     {
         var rankPuzzle = new List<string>();
         for (int i = 0; i < SingletonTable<AnimalTable, AnimalData>.Instance.ListID.Count; i++)
@@ -56,7 +56,7 @@ public class PuzzleSystem
     /// 每階都可出現，且每個puzzle不可重複
     /// </summary>
     /// <returns></returns>
-    public static string PuzzleLotteryNoReapeatReturn(int id)
+    public static string PuzzleLotteryNoRepeatReturn(int id)
     {
         var rankPuzzle = new List<string>();
         int nowRank = Singleton<PlayerDataSystem>.Instance.AnimalNowRank(id) + 1;  // 顯示的是目前的階段

@@ -187,7 +187,7 @@ public class ShopPage : UIPage<ShopPage>
             }
             else
             {
-                TextsAutoPrice[i].text = GameStringSystem.BigNameberString(SingletonTable<AnimalTable, AnimalData>.Instance.AutoPrice(id));
+                TextsAutoPrice[i].text = GameStringSystem.BigNumberString(SingletonTable<AnimalTable, AnimalData>.Instance.AutoPrice(id));
             }
         }
     }

@@ -330,12 +330,12 @@ public class ZooGroup : SingletonMono<ZooGroup>
 
             if (animal != null)
             {
-                TextsPlace[i].text = GameStringSystem.BigNameberString(new StdBigNumber(animal.SaveEarn));
-                TextsAddPrice[i].text = "x" + animal.Count + " " + GameStringSystem.BigNameberString(SingletonTable<AnimalTable, AnimalData>.Instance.AddPrice(animal.ID, animal.Count));
+                TextsPlace[i].text = GameStringSystem.BigNumberString(new StdBigNumber(animal.SaveEarn));
+                TextsAddPrice[i].text = "x" + animal.Count + " " + GameStringSystem.BigNumberString(SingletonTable<AnimalTable, AnimalData>.Instance.AddPrice(animal.ID, animal.Count));
             }
             else if (i == next)
             {
-                TextsPlace[i].text = GameStringSystem.BigNameberString(PlacePriceOf(i));
+                TextsPlace[i].text = GameStringSystem.BigNumberString(PlacePriceOf(i));
                 TextsAddPrice[i].text = string.Empty;
             }
             else

@@ -312,10 +312,10 @@ public class MainScreenTests
             int animal = int.Parse(piece[0]);
             Assert.NotEqual(1000001, animal);
             Assert.Equal(data.AnimalNowRank(animal) + 1, int.Parse(piece[1]));
-            Assert.DoesNotContain(PuzzleSystem.PuzzleLotteryNoReapeatReturn(), data.Puzzle);
+            Assert.DoesNotContain(PuzzleSystem.PuzzleLotteryNoRepeatReturn(), data.Puzzle);
         }
-        Assert.Equal("1000002_2_4", PuzzleSystem.PuzzleLotteryNoReapeatReturn(1000002));
-        Assert.Equal(string.Empty, PuzzleSystem.PuzzleLotteryNoReapeatReturn(1000001));
+        Assert.Equal("1000002_2_4", PuzzleSystem.PuzzleLotteryNoRepeatReturn(1000002));
+        Assert.Equal(string.Empty, PuzzleSystem.PuzzleLotteryNoRepeatReturn(1000001));
     }
 
     [Fact]
