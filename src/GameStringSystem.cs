@@ -16,7 +16,7 @@ public class GameStringSystem  {
 
         string tailStr = string.Empty;
 
-        int uintValue = (stdBigNumber.DigitCount - 1)/3;
+        int unitIndex = (stdBigNumber.DigitCount - 1)/3;
 
         if (stdBigNumber.DigitCount <= 3)
         {
@@ -37,9 +37,9 @@ public class GameStringSystem  {
                 headStr = str.Substring(0, 2) + "." + str[2].ToString();
             }
 
-            if (uintValue <= 4)
+            if (unitIndex <= 4)
             {
-                switch (uintValue)
+                switch (unitIndex)
                 {
                     case 1:
                         tailStr = "K";
@@ -59,28 +59,28 @@ public class GameStringSystem  {
             {
                 // Beyond T, letter codes are used. 16 digits give "aa" (so 1.23e15 shows as
                 // "1.23aa"); 26 groups later comes "Aa", then "AA", and after 78 codes "aaa".
-                uintValue = uintValue - 5;
+                unitIndex = unitIndex - 5;
 
                 int outerIndex = 3, skip = 0, threshold = outerIndex * 26 - 1;
-                while (uintValue > threshold)
+                while (unitIndex > threshold)
                 {
                     skip += outerIndex * 26;
                     outerIndex++;
                     threshold += outerIndex * 26;
                 }
 
-                int secondCount = (uintValue - skip) / 26;
-                int largeTime = outerIndex - 1 - secondCount;
-                int smallTime = uintValue % 26;
+                int upperCount = (unitIndex - skip) / 26;
+                int lowerCount = outerIndex - 1 - upperCount;
+                int letterIndex = unitIndex % 26;
 
-                for (int i = 0; i < secondCount; i++)
+                for (int i = 0; i < upperCount; i++)
                 {
-                    tailStr += (char)(65 + smallTime);
+                    tailStr += (char)(65 + letterIndex);
                 }
 
-                for (int i = 0; i < largeTime; i++)
+                for (int i = 0; i < lowerCount; i++)
                 {
-                    tailStr += (char)(97 + smallTime);
+                    tailStr += (char)(97 + letterIndex);
                 }
 
             }

@@ -993,12 +993,12 @@ public class GameUIButton : SingletonMono<GameUIButton>
         UIPage<QuestPage>.Instance.AddBullhorn();
         // Seconds left on the broadcast buff; zero or negative means it has already run out.
         // Example: end time 10:00, now 09:30 gives 1800.
-        int lastSecond = (int)new TimeSpan(Singleton<PlayerDataSystem>.Instance.CloudEndTime.Ticks - UnbiasedTime.Instance.Now().Ticks).TotalSeconds;
+        int secondsLeft = (int)new TimeSpan(Singleton<PlayerDataSystem>.Instance.CloudEndTime.Ticks - UnbiasedTime.Instance.Now().Ticks).TotalSeconds;
 
         // An expired end time is first reset to now, so the 4 hours are counted from now rather
         // than from a past time; an active buff is extended instead, so 1800 seconds left becomes
         // 4 hours 30 minutes.
-        if(lastSecond<=0)
+        if(secondsLeft<=0)
         {
             Singleton<PlayerDataSystem>.Instance.CloudEndTime = UnbiasedTime.Instance.Now();
         }

@@ -66,9 +66,9 @@ public class LineRendererFollowMouse : MonoBehaviour {
         }
 
 
-        var temp1 = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-        temp1.z = 0;
-        LineRenderer.SetPosition(LineRenderer.positionCount - 1, temp1);
+        var mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        mousePos.z = 0;
+        LineRenderer.SetPosition(LineRenderer.positionCount - 1, mousePos);
     }
 
     void SetRandomColor() {

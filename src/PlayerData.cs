@@ -545,25 +545,25 @@ public class PlayerDataSystem : Singleton<PlayerDataSystem>
 
     public void AddMultiPuzzle(string[] id)
     {
-        bool[] ck = new bool[3];
+        bool[] isRepeat = new bool[3];
         for (int i = 0; i < id.Length; i++)
         {
             if (!PlayerData.Puzzle.Contains(id[i]))
             {
                 Debug.Log(id[i]);
                 PlayerData.Puzzle.Add(id[i]);
-                ck[i] = false;
+                isRepeat[i] = false;
             }
             else
             {
                 Debug.Log(id[i] + " Is reapeat");
                 //因為是重複，所以換給它鑽石
                 SingletonMono<GameMainSystem>.Instance.Daimond += 3;
-                ck[i] = true;
+                isRepeat[i] = true;
             }
         }
 
-        SingletonMono<PopupPagePuzzleMulti>.Instance.ShowGetPuzzle(id, ck);
+        SingletonMono<PopupPagePuzzleMulti>.Instance.ShowGetPuzzle(id, isRepeat);
     }
 
     public List<string> Puzzle => PlayerData.Puzzle;

@@ -300,8 +300,8 @@ public class PopupPageBackEarn : SingletonMono<PopupPageBackEarn>
     {
         // Range(0, 100) gives an int from 0 to 99, so values 0 to 39 add a box: a 40% chance for
         // each doubling.
-        int Random = UnityEngine.Random.Range(0, 100);
-        if (Random >= 0 && Random < 40)
+        int roll = UnityEngine.Random.Range(0, 100);
+        if (roll >= 0 && roll < 40)
         {
             Singleton<PlayerDataSystem>.Instance.Box++;
         }

@@ -122,9 +122,9 @@ public class PopupPagePuzzle : SingletonMono<PopupPagePuzzle>
 //------------------------------------------------------------------
 	private PuzzleElement ClonePuzzleElement()
 	{
-		GameObject prefabPuzzleElement = Instantiate(PrefabPuzzleElement);
-		prefabPuzzleElement.transform.SetParent(RectTransformThisPage, false);
-		return prefabPuzzleElement.GetComponent<PuzzleElement>();
+		GameObject puzzleElementObject = Instantiate(PrefabPuzzleElement);
+		puzzleElementObject.transform.SetParent(RectTransformThisPage, false);
+		return puzzleElementObject.GetComponent<PuzzleElement>();
 	}
 //------------------------------------------------------------------
 	/// <summary>

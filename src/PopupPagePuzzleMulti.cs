@@ -141,9 +141,9 @@ public class PopupPagePuzzleMulti : SingletonMono<PopupPagePuzzleMulti>
 //------------------------------------------------------------------
 	private PuzzleElement ClonePuzzleElement()
 	{
-		GameObject prefabPuzzleElement = Instantiate(PrefabPuzzleElement);
-		prefabPuzzleElement.transform.SetParent(RectTransformThisPage, false);
-		return prefabPuzzleElement.GetComponent<PuzzleElement>();
+		GameObject puzzleElementObject = Instantiate(PrefabPuzzleElement);
+		puzzleElementObject.transform.SetParent(RectTransformThisPage, false);
+		return puzzleElementObject.GetComponent<PuzzleElement>();
 	}
 //------------------------------------------------------------------
 	/// <summary>

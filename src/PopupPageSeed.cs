@@ -48,8 +48,8 @@ public class PopupPageSeed : SingletonMono<PopupPageSeed>
 		TextPer.text = per + "%";
 
 		// Total is Seed times the percent, shown with a "%" suffix.
-		BigNumber.StdBigNumber mySeed = Singleton<PlayerDataSystem>.Instance.Seed * per;
-		TextTotal.text = GameStringSystem.BigNumberString(mySeed) + "%";
+		BigNumber.StdBigNumber total = Singleton<PlayerDataSystem>.Instance.Seed * per;
+		TextTotal.text = GameStringSystem.BigNumberString(total) + "%";
 		if (Singleton<PlayerDataSystem>.Instance.NoobStep < NoobStepName.Finish_Living_First_Window)
 		{
 			NoobSystem.Instance.SwitchCanvas(true);

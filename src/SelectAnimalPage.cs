@@ -149,9 +149,9 @@ public class SelectAnimalPage : UIPage<SelectAnimalPage>
     {
         // A button's index in ListCloneButton matches its animal's index in ListZooPlaceAnimal,
         // because both lists are filled in the same loop.
-        int index = ListCloneButton.IndexOf(gameObjectClick);
+        int animalIndex = ListCloneButton.IndexOf(gameObjectClick);
         // An animal with rank 0 cannot be picked; the click is ignored and the page stays open.
-        if (Singleton<PlayerDataSystem>.Instance.AnimalNowRank(ListZooPlaceAnimal[index]) == 0)
+        if (Singleton<PlayerDataSystem>.Instance.AnimalNowRank(ListZooPlaceAnimal[animalIndex]) == 0)
         {
             return;
         }
@@ -163,7 +163,7 @@ public class SelectAnimalPage : UIPage<SelectAnimalPage>
         {
             // The animal is stored in the slot first so that CloneAnimal can build it, and only
             // then is the cost charged.
-            SingletonMono<ZooGroup>.Instance.AnimalObjects[Index] = new AnimalObject(ListZooPlaceAnimal[index]);
+            SingletonMono<ZooGroup>.Instance.AnimalObjects[Index] = new AnimalObject(ListZooPlaceAnimal[animalIndex]);
 
             SingletonMono<ZooGroup>.Instance.CloneAnimal(Index);
 
