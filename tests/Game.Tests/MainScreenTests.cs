@@ -9,7 +9,7 @@ using UnityEngine.UI;
 using UTNotifications;
 using Xunit;
 
-/// <summary>Jobs 5-19: level, music, reminders, boosts, popups and services of the main screen.</summary>
+/// <summary>Level, music, reminders, boosts, popups and services of the main screen.</summary>
 public class MainScreenTests
 {
     [Fact]

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 28-33: the shop's gem tab, daily award, options, album, quests, page switching.</summary>
+/// <summary>The shop's gem tab, daily award, options, album, quests, page switching.</summary>
 public class PageTests
 {
     /// <summary>A page is on screen once its close button, held by the page, is (closed pages are parked 3000 up).</summary>

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1-4: boot, save, language, main screen.</summary>
+/// <summary>Boot, save, language, main screen.</summary>
 public class StartTests
 {
     [Fact]

@@ -3,7 +3,7 @@ using BigNumber;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 20-27: places, earning, add-count mode, owned animals, tutorial, shop, wild release, boxes.</summary>
+/// <summary>Places, earning, add-count mode, owned animals, tutorial, shop, wild release, boxes.</summary>
 public class ZooTests
 {
     private static AnimalObject[] Animals => GameRun.Data.AnimalObject;
